@@ -1,0 +1,40 @@
+using System;
+using UnityEngine;
+
+namespace Camelot.Actions
+{
+    public class Conditional : Subaction
+    {
+        private Action action;
+        public override string Name { get { return "Conditional"; } }
+        public override int ArgumentCount { get { return 3; } }
+
+        protected override void OnStart()
+        {
+            // A null branch succeeds at once, which makes Conditional usable as an optional step.
+            if (action == null)
+                Succeed();
+            else
+            {
+                // The inner action shares this root, so locks it takes count as the same owner.
+                action.root = root;
+                action.Start();
+            }
+        }
+
+        protected override void OnUpdate()
+        {
+            if (action.Status == Status.Succeeded)
+                Succeed();
+            else if (action.Status == Status.Failed)
+                Fail();
+            else
+                action.Update();
+        }
+
+        protected override void OnStop()
+        {
+            action.Stop();
+        }
+    }
+}
