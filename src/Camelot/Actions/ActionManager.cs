@@ -42,7 +42,7 @@ namespace Camelot.Actions
         /// </summary>
         internal static void Stop()
         {
-            // Only Running actions are stopped; actions still in Initial stay in the list and are
+            // Only Running actions are stopped; actions still in Waiting stay in the list and are
             // started on the next Update.
             Started = false;
 
@@ -178,7 +178,7 @@ namespace Camelot.Actions
                         for (int i = 0; i < toStop.Count; i++)
                         {
                             // Never-started actions are dropped without Start or any reply.
-                            if (toStop[i].Status == Status.Initial) actions.Remove(toStop[i]);
+                            if (toStop[i].Status == Status.Waiting) actions.Remove(toStop[i]);
                             else toStop[i].Stop();
                         }
                     }
@@ -233,7 +233,7 @@ namespace Camelot.Actions
                 try
                 {
                     Actions.Action action = actions[i];
-                    if (action.Status == Status.Initial)
+                    if (action.Status == Status.Waiting)
                     {
                         // Reported before Start runs, so a failure inside Start still arrives
                         // after "started".

@@ -79,11 +79,11 @@ namespace Camelot.Actions
 
           if (interactable != null)
           {
-            // Each button of the scene object is copied onto the list entry. The button whose icon
-            // matches the returned icon is flagged through the last argument.
+            // Each button of the scene object is copied onto the list entry. The button whose name
+            // matches the default action is flagged through the last argument.
             foreach (Interactable.Button button in interactable.GetButtons(out string icon))
             {
-              obj.Interactable().Enable(button.name, button.icon, button.description, button.icon == icon);
+              obj.Interactable().Enable(button.name, button.icon, button.description, button.name == icon);
             }
           }
         }

@@ -9,6 +9,14 @@ namespace Camelot.Actions
         public override string Name { get { return "Conditional"; } }
         public override int ArgumentCount { get { return 3; } }
 
+        /// <summary>
+        /// Runs whenTrue if the condition holds, else whenFalse.
+        /// </summary>
+        public Conditional(bool condition, Action whenTrue, Action whenFalse) : base(condition.ToString(), whenTrue?.ToString(), whenFalse?.ToString())
+        {
+            action = condition ? whenTrue : whenFalse;
+        }
+
         protected override void OnStart()
         {
             // A null branch succeeds at once, which makes Conditional usable as an optional step.

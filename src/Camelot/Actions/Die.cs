@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Camelot.CharacterMovement;
 using Camelot.Controls;
 using Camelot.Entities;
 using Camelot.Extensions;

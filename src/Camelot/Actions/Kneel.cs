@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Camelot.CharacterMovement;
+using Camelot.Extensions;
 using Camelot.Controls;
 using Camelot.Entities;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Camelot.CharacterMovement;
 using Camelot.Controls;
 using Camelot.Entities;
 using Camelot.Extensions;
@@ -78,7 +77,7 @@ namespace Camelot.Actions
 			Action current = actions [currentActionIndex];
 
 			// Have to status-check the first time we start a subaction
-			if (current.Status == Status.Ready) {
+			if (current.Status == Status.Waiting) {
 				Debug.Log("<color=blue>STARTED</color><color=purple>SUB</color> " + current.ToString());
 				// The subaction shares this action's root before it starts.
 				current.root = root;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Camelot.CharacterMovement;
 using Camelot.Controls;
 using Camelot.Entities;
 
@@ -11,7 +10,7 @@ namespace Camelot.Actions
     public class Pickup : MultiAction
     {
         public override string Name { get => "Pickup"; }
-        public override int ArgumentCount { get => 3; }
+        public override int ArgumentCount { get => 2; }
 
 		public Pickup( params string[] arguments)
 			: base(arguments)
@@ -29,10 +28,10 @@ namespace Camelot.Actions
             subActions.Add(new DisableTargetInput(Arguments[0]));
 
             // target object pickup
-            subActions.Add(new Conditional(Arguments.Length > 2, new WalkTo(Arguments[0], Arguments[2]), null));
+            subActions.Add(new Conditional(Arguments.Length > 2, new WalkTo(Arguments[0], Arguments[^1]), null));
             subActions.Add(new Using(
 					new Sequence(
-						new Conditional(Arguments.Length > 2, new Align(Arguments[0], Arguments[2]), null),
+						new Conditional(Arguments.Length > 2, new Align(Arguments[0], Arguments[^1]), null),
 						new Actions.Subactions.AnimateWithEvent(Arguments [0], Character.Animations.Pickup, 
 		            		new Positioning(Arguments [1], Arguments [0], "left"))),
                 	Arguments[0], Arguments[1]));

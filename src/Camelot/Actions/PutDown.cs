@@ -26,7 +26,7 @@ namespace Camelot.Actions
             actions.Add(
                 new Conditional(
                     Arguments.Length > 2,
-                    new WalkTo(Arguments[0], Arguments[2]),
+                    new WalkTo(Arguments[0], Arguments[^1]),
                     null)
                 );
 
@@ -37,7 +37,7 @@ namespace Camelot.Actions
                     new Sequence(
                         new Conditional(
                             Arguments.Length > 2,
-                            new Align(Arguments[0], Arguments[2]),
+                            new Align(Arguments[0], Arguments[^1]),
                             null),
                         new AnimateWithEvent(
                             Arguments[0],

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Camelot.CharacterMovement;
 using Camelot.Controls;
 using Camelot.Entities;
 using Camelot.Extensions;

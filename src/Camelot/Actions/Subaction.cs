@@ -1,5 +1,4 @@
 using System;
-using Camelot.Docs;
 using UnityEngine;
 
 namespace Camelot.Actions

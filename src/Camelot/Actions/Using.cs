@@ -49,13 +49,13 @@ namespace Camelot.Actions
     /// <inheritdoc cref="Action.OnUpdate"/>
     protected override void OnUpdate()
     {
-      // While the sequence is Ready, this retries the lock every update. A false result means
+      // While the sequence is Waiting, this retries the lock every update. A false result means
       // waiting, and a null result means failing.
       if (Status == Status.Running)
       {
         switch (sequence.Status)
         {
-          case Status.Ready:
+          case Status.Waiting:
             bool? locked = Locks.Lock(this, root, objectsToLock);
 
             if (locked == null)

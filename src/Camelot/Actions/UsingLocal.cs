@@ -82,7 +82,7 @@ namespace Camelot.Actions
       {
         switch (sequence.Status)
         {
-          case Status.Ready:
+          case Status.Waiting:
             // The locking that follows works the same way as in Using: a null result fails, false
             // waits and retries next update, and true starts the sequence.
             bool? locked = Locks.Lock(this, root, objectsToLock);

@@ -164,6 +164,14 @@ namespace Camelot.Entities
                 {
                     Highlight(true);
                 }
+                if (Camelot.Controls.Input.GetMouseButtonDown(0))
+                {
+                    PerformDefaultAction();
+                }
+                if (Camelot.Controls.Input.GetMouseButtonDown(1))
+                {
+                    OpenIfActive();
+                }
             }
             else
             {

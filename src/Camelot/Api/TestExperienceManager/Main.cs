@@ -132,13 +132,13 @@ namespace Camelot.Api.TestExperienceManager
         {
             // Union drops duplicate command strings, so two characters with the same name and
             // gender are created only once.
-            characters.Select(z => $"CreateCharacter({z.name}, {z.gender})")
+            characters.Select(z => $"CreateCharacter({z.name}, {z.gender[0]})")
                 .Union(places.Select(z => $"CreatePlace({z.name}, {z.name})"))
                 .Union(items.Select(z => $"CreateItem({z.name}, {z.name})")).ToList()
                 .ForEach(z => Console.WriteLine("start " + z));
             // The player is created separately because it is not in the character list and must
             // not be picked as a random action argument.
-            Console.WriteLine("start CreateCharacter(Player, female)");
+            Console.WriteLine("start CreateCharacter(Player, f)");
             // Gives the receiver time to create the entities before positions are set on them.
             Thread.Sleep(2000);
             characters.Select(z => $"SetPosition({z.name}, {z.place})").ToList()

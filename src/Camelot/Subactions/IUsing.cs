@@ -1,0 +1,9 @@
+namespace Camelot.Subactions
+{
+    /// <summary>
+    /// Marks an action that holds locks on the objects it uses.
+    /// </summary>
+    public interface IUsing
+    {
+    }
+}
