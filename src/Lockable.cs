@@ -33,9 +33,7 @@ public static class Lockable
             }
             else
                 locked[obj].Dequeue()();
-
-            if (locked[obj].Count == 0)
-                locked.Remove(obj);
+            // The waiter called now holds the lock, so its entry stays until it unlocks.
         }
     }
 }
