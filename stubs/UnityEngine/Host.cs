@@ -23,8 +23,9 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
         /// <summary>
-        /// The stand-in's own. Runs one frame: Time; Start; mouse messages; trigger messages;
-        /// Animator and NavMeshAgent; Update; due coroutines and Invokes; due Destroys.
+        /// The stand-in's own. Runs one frame: Time (and a scene load asked for in the last frame);
+        /// Start; mouse messages; trigger messages; Animator and NavMeshAgent; Update; due
+        /// coroutines and Invokes; due Destroys.
         /// </summary>
         public static void Step(float deltaTime = 1f / 60f)
         {
@@ -32,6 +33,7 @@ namespace UnityEngine
             Time.deltaTime = deltaTime * Time.timeScale;
             Time.time += Time.deltaTime;
             Input.NextFrame();
+            SceneManager.LoadPendingScene();
 
             foreach (MonoBehaviour mb in Behaviours<MonoBehaviour>())
             {
@@ -87,6 +89,7 @@ namespace UnityEngine
             Time.timeScale = 1f;
             Input.Reset();
             SceneManager.activeScene = SceneManager.MainScene;
+            SceneManager.pendingScene = null;
             RenderSettings.skybox = null;
             RenderSettings.ambientIntensity = 1f;
         }

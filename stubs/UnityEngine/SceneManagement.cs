@@ -14,15 +14,28 @@ namespace UnityEngine.SceneManagement
         /// <summary>The name of the scene the program starts in.</summary>
         internal const string MainScene = "Main";
         internal static string activeScene = MainScene;
+        /// <summary>The scene that the next frame loads, or null.</summary>
+        internal static string pendingScene;
 
-        /// <summary>Destroys at once every object not kept on load, and records the name.</summary>
+        /// <summary>
+        /// As in Unity, the scene loads in the next frame: at its start every object not kept on
+        /// load is destroyed and the scene becomes the active one.
+        /// </summary>
         public static void LoadScene(string sceneName)
         {
+            pendingScene = sceneName;
+        }
+
+        /// <summary>Called by the frame step.</summary>
+        internal static void LoadPendingScene()
+        {
+            if (pendingScene == null) { return; }
             foreach (GameObject go in Host.objects.Where(o => o.transform.parent == null && !o.keptOnLoad).ToArray())
             {
                 Host.DestroyNow(go);
             }
-            activeScene = sceneName;
+            activeScene = pendingScene;
+            pendingScene = null;
         }
 
         public static Scene GetActiveScene() => new Scene { name = activeScene };
