@@ -217,6 +217,13 @@ public static class Program
         character.CameraRig = rig.AddComponent<Camera>();
         rig.SetActive(false);
 
+        // The close-up that the focus mode copies and the dialog's portraits are drawn with.
+        GameObject focus = Child("FocusCamera", root, new Vector3(0f, 1.6f, 1f));
+        focus.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
+        focus.AddComponent<Camera>();
+        focus.AddComponent<Camelot.Entities.FocusCamera>();
+        focus.SetActive(false);
+
         // Effects appear over the head.
         Set(character, "effectPosition", Child("Overhead", root, new Vector3(0f, 2.2f, 0f)).transform);
 
