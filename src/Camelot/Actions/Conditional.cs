@@ -42,7 +42,7 @@ namespace Camelot.Actions
 
         protected override void OnStop()
         {
-            action.Stop();
+            action?.Stop();
         }
     }
 }

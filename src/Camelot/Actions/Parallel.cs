@@ -131,5 +131,18 @@ namespace Camelot.Actions
         }
       }
     }
+
+    /// <inheritdoc cref="Action.OnStop"/>
+    protected override void OnStop()
+    {
+      // Stopping reaches the children, finished ones too, as a MultiAction stops its steps.
+      foreach (Action action in actions)
+      {
+        if (action.Status == Status.Running || action.Status == Status.Succeeded)
+        {
+          action.Stop();
+        }
+      }
+    }
   }
 }
