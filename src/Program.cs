@@ -98,15 +98,9 @@ public static class Program
             GameObject prefab = new GameObject(name);
             prefab.transform.SetParent(prefabs);
             foreach (string child in children)
-                new GameObject(child).transform.SetParent(prefab.transform);
+                Child(child, prefab);
             PrefabManager.Register(name, prefab);
             return prefab;
-        }
-
-        // A private serialized field, set as the engine's deserializer would.
-        void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
         }
     }
 
@@ -157,13 +151,6 @@ public static class Program
         ui.NightLight.AddComponent<Light>();
         ui.NightLight.SetActive(false);
         RenderSettings.skybox = ui.dayForest;
-
-        GameObject Child(string name, GameObject parent)
-        {
-            GameObject child = new GameObject(name);
-            child.transform.SetParent(parent.transform);
-            return child;
-        }
     }
 
     /// <summary>
@@ -252,19 +239,24 @@ public static class Program
         foreach (string outfit in new[] { "Beggar", "Casual", "Fighter_Heavy", "Fighter_Light", "Noble", "Merchant", "Priest", "Queen", "Thief", "King", "Warlock" })
             Child("Outfit_" + outfit, root).SetActive(false);
         return root;
+    }
 
-        GameObject Child(string child, GameObject parent, Vector3 position = default)
-        {
-            GameObject gameObject = new GameObject(child);
-            gameObject.transform.SetParent(parent.transform);
-            gameObject.transform.localPosition = position;
-            return gameObject;
-        }
+    /// <summary>
+    /// A new object under the parent, at the local position.
+    /// </summary>
+    static GameObject Child(string name, GameObject parent, Vector3 position = default)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.SetParent(parent.transform);
+        child.transform.localPosition = position;
+        return child;
+    }
 
-        // A private serialized field, set as the engine's deserializer would.
-        void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
-        }
+    /// <summary>
+    /// A private serialized field, set as the engine's deserializer would.
+    /// </summary>
+    static void Set(object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
     }
 }

@@ -96,23 +96,7 @@ namespace Camelot.Extensions
         /// </summary>
         public static Transform Find(this Transform transform, string name, bool recursive)
         {
-            if (!recursive)
-            {
-                return transform.Find(name);
-            }
-            foreach (Transform child in transform.Children())
-            {
-                if (child.name == name)
-                {
-                    return child;
-                }
-                Transform found = child.Find(name, true);
-                if (found)
-                {
-                    return found;
-                }
-            }
-            return null;
+            return recursive ? Descendant(transform, z => z.name == name) : transform.Find(name);
         }
 
         /// <summary>
@@ -121,19 +105,7 @@ namespace Camelot.Extensions
         /// </summary>
         public static GameObject FindRecursive(this GameObject gameObject, string name)
         {
-            foreach (Transform child in gameObject.transform.Children())
-            {
-                if (name.EndsWith("*") ? child.name.StartsWith(name.Substring(0, name.Length - 1)) : child.name == name)
-                {
-                    return child.gameObject;
-                }
-                GameObject found = child.gameObject.FindRecursive(name);
-                if (found)
-                {
-                    return found;
-                }
-            }
-            return null;
+            return Descendant(gameObject.transform, z => name.EndsWith("*") ? z.name.StartsWith(name.TrimEnd('*')) : z.name == name)?.gameObject;
         }
 
         /// <summary>
@@ -141,14 +113,18 @@ namespace Camelot.Extensions
         /// </summary>
         public static GameObject Find<T>(this GameObject gameObject, string name) where T : Component
         {
-            foreach (Transform child in gameObject.transform.Children())
+            return Descendant(gameObject.transform, z => z.name == name && z.GetComponent<T>())?.gameObject;
+        }
+
+        /// <summary>
+        /// The first descendant that matches, depth first; null if none does.
+        /// </summary>
+        private static Transform Descendant(Transform transform, System.Func<Transform, bool> match)
+        {
+            foreach (Transform child in transform.Children())
             {
-                if (child.name == name && child.GetComponent<T>())
-                {
-                    return child.gameObject;
-                }
-                GameObject found = child.gameObject.Find<T>(name);
-                if (found)
+                Transform found = match(child) ? child : Descendant(child, match);
+                if (found != null)
                 {
                     return found;
                 }
