@@ -246,8 +246,6 @@ namespace UnityEngine
 
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
 
-        public static bool GetMouseButton(int button) => pressed[button];
-
         /// <summary>True during the first frame step after the button became pressed.</summary>
         public static bool GetMouseButtonDown(int button) => down[button];
 
