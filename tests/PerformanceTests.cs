@@ -130,6 +130,9 @@ public class PerformanceTests
         foreach (string command in new[] { "SetHairStyle(Ann, Mohawk)", "ChangeClothing(Ann, Tuxedo)", "SetExpression(Ann, Bored)", "SetHairColor(Ann, Green)" })
             Assert.Equal("failed " + command, game.Run(command) + " " + command);
         Assert.True(Shown("Outfit_Casual") && Shown("Hair_Mage_Hair") && Colour("Hair_Mage_Hair").Equals(red));
+        // The failed colour is not kept: a new style still takes the last good one.
+        game.Ok("SetHairStyle(Ann, Short)");
+        Assert.Equal(red, Colour("Hair_Short_Hair"));
     }
 
     [Fact]
@@ -181,7 +184,8 @@ public class PerformanceTests
         GameObject well = new GameObject("Well");
         well.transform.position = new Vector3(0f, 0f, 8f);
         well.AddComponent<Position>();
-        well.AddComponent<BoxCollider>().size = new Vector3(2.4f, 2f, 2.4f);
+        // The walk stops 1.1 from the well: her box overlaps the well's, which does not hold her.
+        well.AddComponent<BoxCollider>().size = new Vector3(2f, 2f, 2f);
 
         // Keys move the player only while input is on.
         game.Ok("DisableInput()");

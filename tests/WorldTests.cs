@@ -247,6 +247,13 @@ public class WorldTests
         Assert.True(game.Until(z => z == "failed WalkTo(Bob, Door)", 30));
         Assert.True(game.Until(z => z == "succeeded Kneel(Bob)", 300));
 
+        // A stopped action fails and frees its character for another root.
+        game.Send("start Kneel(Bob)");
+        game.Frames(5);
+        game.Send("stop Kneel(Bob)");
+        Assert.True(game.Until(z => z == "failed Kneel(Bob)", 10));
+        Assert.Equal("succeeded", game.Run("Dance(Bob)", 600));
+
         // A missing object fails the lock at once, and frees what it had locked already.
         Assert.Equal("failed", game.Run("Pickup(Bob, Ghost)", 10));
         Assert.Equal("succeeded", game.Run("Kneel(Bob)", 120));

@@ -21,7 +21,7 @@ namespace UnityEngine
         bool Active => this && enabled && gameObject.activeInHierarchy;
 
         /// <summary>
-        /// Two colliders touch when the bounds of one hold the other's object position. Sends
+        /// Two colliders touch when their bounds overlap. Sends
         /// OnTriggerEnter / OnTriggerStay / OnTriggerExit to the scripts on both objects, each
         /// with the other's collider.
         /// </summary>
@@ -34,7 +34,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Length; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    if (a.gameObject != b.gameObject && (a.bounds.Contains(b.transform.position) || b.bounds.Contains(a.transform.position)))
+                    if (a.gameObject != b.gameObject && a.bounds.Intersects(b.bounds))
                     {
                         now.Add((a, b));
                     }

@@ -276,6 +276,12 @@ namespace UnityEngine
             Vector3 d = point - center;
             return Math.Abs(d.x) <= size.x / 2f && Math.Abs(d.y) <= size.y / 2f && Math.Abs(d.z) <= size.z / 2f;
         }
+
+        /// <summary>True when the two boxes overlap or touch.</summary>
+        internal bool Intersects(Bounds other)
+        {
+            return new Bounds(center, size + other.size).Contains(other.center);
+        }
     }
 
     public static class Mathf

@@ -109,7 +109,9 @@ namespace Camelot.Actions
 
         protected override void OnStop ()
         {
-            // Stop animations for completed actions
+            // Stop the running step, then the animations for completed actions
+            if (actions != null && currentActionIndex < actions.Count && actions[currentActionIndex].Status == Status.Running)
+                actions[currentActionIndex].Stop();
             for(int i = currentActionIndex - 1; i >= 0; i--)
             {
 				actions[i].Stop();

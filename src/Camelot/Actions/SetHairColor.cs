@@ -52,12 +52,10 @@ namespace Camelot.Actions
             {
                 Fail(); return;
             }
-            // The name is stored in the profile even when it is not a known color and the action
-            // fails.
-            character.profile.hairColor = hairColor;
-
+            // Only a known color is stored in the profile.
             if (Enum.IsDefined(typeof(hairColors), hairColor))
             {
+                character.profile.hairColor = hairColor;
                 Set(character, (hairColors)Enum.Parse(typeof(hairColors), hairColor));
                 Succeed();
             }

@@ -89,14 +89,16 @@ namespace Camelot.Actions
     /// <inheritdoc cref="Subaction.OnStop"/>
     protected override void OnStop()
     {
-      sequence.Stop();
+      // A sequence still waiting for its locks has not started, and one that failed is over.
+      if (sequence.Status == Status.Running || sequence.Status == Status.Succeeded)
+        sequence.Stop();
+      Locks.Unlock(this, objectsToLock);
     }
 
     /// <inheritdoc cref="Subaction.OnFail"/>
     protected override void OnFail()
     {
-      // Locks are released on both failure and success. OnStop only stops the sequence and
-      // releases nothing.
+      // Locks are released on failure, success and stop.
       Locks.Unlock(this, objectsToLock);
     }
 

@@ -116,13 +116,16 @@ namespace Camelot.Actions
     /// <inheritdoc cref="Subaction.OnStop"/>
     protected override void OnStop()
     {
-      sequence.Stop();
+      // A sequence still waiting for its locks has not started, and one that failed is over.
+      if (sequence.Status == Status.Running || sequence.Status == Status.Succeeded)
+        sequence.Stop();
+      Locks.Unlock(this, objectsToLock);
     }
 
     /// <inheritdoc cref="Subaction.OnFail"/>
     protected override void OnFail()
     {
-      // Locks are released when the action ends by failing or succeeding.
+      // Locks are released when the action ends by failing, succeeding or being stopped.
       Locks.Unlock(this, objectsToLock);
     }
 
