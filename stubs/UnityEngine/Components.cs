@@ -21,9 +21,8 @@ namespace UnityEngine
         bool Active => this && enabled && gameObject.activeInHierarchy;
 
         /// <summary>
-        /// Two colliders touch when their bounds overlap. Sends
-        /// OnTriggerEnter / OnTriggerStay / OnTriggerExit to the scripts on both objects, each
-        /// with the other's collider.
+        /// Two colliders touch when their bounds overlap. Sends OnTriggerEnter / OnTriggerStay /
+        /// OnTriggerExit to the scripts on both objects, each with the other's collider.
         /// </summary>
         internal static void SendTriggerMessages()
         {
