@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Camelot.Entities;
 using UnityEngine;
@@ -146,7 +147,9 @@ public class WorldTests
         Assert.True(item.IsInLimbo);
         game.Ok("Pickup(Bob, Skull)", "Put(Bob, Skull, Table)");
         Assert.Equal(top.transform, skull.parent);
+        int from = game.Replies.Count;
         game.Ok("Take(Bob, Skull)");
+        Assert.DoesNotContain(game.Replies.Skip(from), z => z.StartsWith("Error"));
         Assert.Equal(Hand("Bob", "LeftHand"), skull.parent);
         game.Ok("Give(Bob, Skull, Ann)");
         Assert.Equal(Hand("Ann", "LeftHand"), skull.parent);

@@ -101,11 +101,11 @@ namespace Camelot.Extensions
 
         /// <summary>
         /// The first descendant with that name, depth first. A trailing '*' matches any ending, e.g.
-        /// "Skin*".
+        /// "Skin*". Null for a null name, which no object has.
         /// </summary>
         public static GameObject FindRecursive(this GameObject gameObject, string name)
         {
-            return Descendant(gameObject.transform, z => name.EndsWith("*") ? z.name.StartsWith(name.TrimEnd('*')) : z.name == name)?.gameObject;
+            return name == null ? null : Descendant(gameObject.transform, z => name.EndsWith("*") ? z.name.StartsWith(name.TrimEnd('*')) : z.name == name)?.gameObject;
         }
 
         /// <summary>
