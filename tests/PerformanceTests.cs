@@ -127,7 +127,7 @@ public class PerformanceTests
         Assert.Equal(100f, naked.GetBlendShapeWeight(naked.sharedMesh.GetBlendShapeIndex("Happy")));
 
         // Unknown values fail and change nothing shown.
-        foreach (string command in new[] { "SetHairStyle(Ann, Mohawk)", "ChangeClothing(Ann, Tuxedo)", "SetExpression(Ann, Bored)", "SetHairColor(Ann, Green)" })
+        foreach (string command in new[] { "SetHairStyle(Ann, Mohawk)", "ChangeClothing(Ann, Tuxedo)", "ChangeClothing(Nobody, Priest)", "ChangeClothing(Limbo, Priest)", "SetExpression(Ann, Bored)", "SetHairColor(Ann, Green)" })
             Assert.Equal("failed " + command, game.Run(command) + " " + command);
         Assert.True(Shown("Outfit_Casual") && Shown("Hair_Mage_Hair") && Colour("Hair_Mage_Hair").Equals(red));
         // The failed colour is not kept: a new style still takes the last good one.

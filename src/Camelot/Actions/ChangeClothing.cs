@@ -34,8 +34,6 @@ namespace Camelot.Actions
             GameObject target = GameObject.Find(Arguments[0]);
             if (target)
             {
-                // A missing object or an object without a Character component leaves the action
-                // unresolved, because neither Succeed nor Fail is called.
                 if ((bool)(character = target.Character()))
                 {
                     Entities.Customization customization = character.GetComponent<Camelot.Entities.Customization>();
@@ -75,7 +73,11 @@ namespace Camelot.Actions
                         Fail();
                     }
                 }
+                else
+                    Fail();
             }
+            else
+                Fail();
         }
     }
 }
