@@ -119,6 +119,7 @@ public class WorldTests
 
         game.Ok("LookAt(Bob, Door)");
         Assert.Equal(door, typeof(CharacterIK).GetField("lookPosition", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Who("Bob").IK));
+        Assert.Equal("failed", game.Run("LookAt(Door, Bob)"));
 
         game.Ok("Exit(Bob, Gate)");
         Assert.True(Flat(bob.position, gateOut.position) < .32f);

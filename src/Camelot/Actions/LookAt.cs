@@ -23,7 +23,7 @@ namespace Camelot.Actions
         protected override void OnStart()
         {
             GameObject source = Place.Find(Arguments[0]);
-            if (source)
+            if (source && source.Character())
             {
                 GameObject target = null;
                 if (Arguments.Length > 1)
