@@ -112,6 +112,7 @@ public class WorldTests
         Vector3 spot = tavern.position + new Vector3(0f, 0f, 3f);
         game.Ok($"WalkToSpot(Bob, {spot.x}, 0, {spot.z})");
         Assert.True(Flat(bob.position, spot) < .5f);
+        game.Ok($"WalkToSpot(Bob, {spot.x}, 2, {spot.z + 2})");
 
         game.Ok("StopMovement(Bob)");
         Assert.True(bob.GetComponent<NavMeshObstacle>().enabled);

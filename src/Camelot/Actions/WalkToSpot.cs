@@ -30,10 +30,9 @@ namespace Camelot.Actions
         }
 
         /// <summary>
-        /// Only the character's Y is zeroed, so arrival needs the Y argument near 0; otherwise the
-        /// distance never drops below 0.5.
+        /// Heights are ignored, so arrival is judged on the ground plane whatever the Y argument.
         /// </summary>
-        private bool reachCondition => Vector3.Distance(character.transform.position.ResetY(), target) < DISTANCETHRESHOLD;
+        private bool reachCondition => Vector3.Distance(character.transform.position.ResetY(), target.ResetY()) < DISTANCETHRESHOLD;
 
         protected override void OnStart()
         {
