@@ -170,6 +170,10 @@ public class PerformanceTests
         Assert.Equal(CameraControl.CameraMode.Focus, CameraControl.Mode);
         Assert.InRange(Vector3.Distance(Game.Find("active").transform.position, ann.FocusCamera.transform.position), 0f, .01f);
         Assert.False(CameraControl.ActiveCamera.gameObject.activeInHierarchy);
+        // A pan that ends at 0 degrees, coming from 350, ends too.
+        ann.FocusCamera.transform.localRotation = Quaternion.Euler(0f, 10f, 0f);
+        ann.transform.rotation = Quaternion.Euler(0f, -10f, 0f);
+        game.Ok("SetCameraMode(follow)", "Pan()");
 
         Assert.Equal("failed", game.Run("SetCameraFocus(Nobody)"));
         Assert.Same(ann, CameraControl.Target);

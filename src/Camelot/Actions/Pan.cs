@@ -8,7 +8,7 @@ namespace Camelot.Actions
     /// <summary>
     /// Camera action that takes no arguments. It copies the active camera into a temporary one and
     /// eases that copy toward the live camera's pose each frame. It succeeds once the two are
-    /// within 0.01 in both position and Euler angles.
+    /// within 0.01 in both position and angle.
     /// </summary>
     [System.Serializable]
     public class Pan : Action
@@ -74,9 +74,9 @@ namespace Camelot.Actions
 			
 				if ((active.transform.position - second.transform.position).magnitude < 0.01f) 
 				{
-					// Euler angles are compared as a raw vector, so 359.999 and 0 count as far
-					// apart even though they are the same rotation.
-					if ((active.transform.eulerAngles - second.transform.eulerAngles).magnitude < 0.01) 
+					// Rotations are compared as such, so Euler angles of 359.999 and 0 count as the
+					// same.
+					if (Quaternion.Angle(active.transform.rotation, second.transform.rotation) < 0.01) 
 					{
 						Succeed();
 					}	
