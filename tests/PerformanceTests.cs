@@ -57,7 +57,8 @@ public class PerformanceTests
 
         // Each animation plays to its end (back to Idle) before the action succeeds.
         Assert.Equal("succeeded|on off", Perform(game, "Projectile(Ann, Bob)", "Fireball(Clone)"));
-        Assert.Equal("succeeded|Idle Cast Idle CastSelf Idle|off on off", Perform(game, "Cast(Ann, Bob)", "Ann", "Fireball(Clone)"));
+        Assert.Equal("succeeded|Idle Cast Idle|off on off", Perform(game, "Cast(Ann, Bob)", "Ann", "Fireball(Clone)"));
+        Assert.Equal("succeeded|Idle CastSelf Idle", Perform(game, "Cast(Ann)", "Ann"));
         Assert.Equal("succeeded|Idle Attack Idle|Idle Hit Idle", Perform(game, "Attack(Ann, Bob)", "Ann", "Bob"));
         Assert.InRange(Vector3.Distance(ann.position, bob.position), 0f, .5f);
         Assert.NotNull(bob.Find("Blood(Clone)"));

@@ -38,9 +38,8 @@ namespace Camelot.Actions
                     			new Conditional(hasTarget, 
 							       new Sequence(new Actions.Basic.Projectile(Arguments[0], target)
                                 ), null)),
-                            new Animate (Arguments [0], Character.Animations.CastSelf, CharacterAnimation.AnimationExitEvent.OnFinished),
                      		new EnableTargetInput(target)),
-                        null),
+                        new Animate (Arguments [0], Character.Animations.CastSelf, CharacterAnimation.AnimationExitEvent.OnFinished)),
                     new EnableTargetInput(Arguments[0])),
                 Arguments[0], target));
             
