@@ -186,7 +186,7 @@ public class WorldTests
         Set(furniture, "objectToHide", main);
         Set(furniture, "replacement", alternate);
         Set(furniture, "defaultPosition", Child(cupboard.transform, "Default", new Vector3(0f, 0f, -1f)).transform);
-        // CloseFurniture closes only through the agent's close animation.
+        // Bob closes it with an animation first, then with none.
         furniture.agentCloseAnimation = Character.Animations.Put;
         game.Ok("CreateCharacter(Bob, m)", "CreateCharacter(Ann, f)", "SetPosition(Bob, Tavern)", "SetPosition(Ann, Tavern)");
 
@@ -202,6 +202,9 @@ public class WorldTests
         game.Ok("OpenFurniture(Bob, Cupboard)");
         Assert.True(furniture.open);
         game.Ok("CloseFurniture(Bob, Cupboard)");
+        Assert.False(furniture.open);
+        furniture.agentCloseAnimation = default;
+        game.Ok("OpenFurniture(Bob, Cupboard)", "CloseFurniture(Bob, Cupboard)");
         Assert.False(furniture.open);
         game.Ok("HideFurniture(Cupboard)");
         Assert.False(main.activeSelf);

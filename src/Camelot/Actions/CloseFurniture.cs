@@ -47,7 +47,7 @@ namespace Camelot.Actions
                         null),
                     new Conditional(furn.RequiresAgentToClose,
                         new Actions.Subactions.AnimateWithEvent(agent, furn.agentCloseAnimation,
-                           new Close(furniture)), null),
+                           new Close(furniture)), new Close(furniture)),
                     new EnableTargetInput(agent)), 
                 agent, furniture));
 
