@@ -147,6 +147,8 @@ public class WorldTests
         Assert.Equal(Hand("Bob", "LeftHand"), skull.parent);
         game.Ok("PutDown(Bob, Skull)");
         Assert.True(item.IsInLimbo);
+        game.Ok("Pickup(Bob, Skull)", "Put(Bob, Skull)");
+        Assert.True(item.IsInLimbo);
         game.Ok("Pickup(Bob, Skull)", "Put(Bob, Skull, Table)");
         Assert.Equal(top.transform, skull.parent);
         int from = game.Replies.Count;

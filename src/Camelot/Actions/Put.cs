@@ -32,18 +32,18 @@ namespace Camelot.Actions
             if (Arguments.Length > 2)
                 target  = Arguments[2];
 
-            // If the target is not found, the method returns null without calling Fail, so the
+            // If a given target is not found, the method returns null without calling Fail, so the
             // action fails on its first update.
             GameObject tgt = Place.Find(target);
-            if (!tgt)
+            if (target != null && !tgt)
             {
                 return null;
             }
-            if (tgt.Entity())
+            if (tgt && tgt.Entity())
                 target = tgt.Entity().name;
 
             subActions.Add(new DisableTargetInput(agent));
-            subActions.Add(new WalkTo(agent, target));
+            subActions.Add(new Conditional(target != null, new WalkTo(agent, target), null));
             subActions.Add(new Using(
 				new Sequence(
                     new Conditional(target != null, 
