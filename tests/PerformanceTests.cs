@@ -62,6 +62,9 @@ public class PerformanceTests
         Assert.Equal("succeeded|Idle Attack Idle|Idle Hit Idle", Perform(game, "Attack(Ann, Bob)", "Ann", "Bob"));
         Assert.InRange(Vector3.Distance(ann.position, bob.position), 0f, .5f);
         Assert.NotNull(bob.Find("Blood(Clone)"));
+        // A target that is not standing is not moved, and not waited for.
+        bob.GetComponentInChildren<Animator>().SetBool("Standing", false);
+        Assert.Equal("succeeded", game.Run("Attack(Ann, Bob)", 150));
         Assert.Equal("succeeded|Idle FDance Idle", Perform(game, "Dance(Ann)", "Ann"));
         Assert.Equal("succeeded|Idle FDance Idle|Idle MDance Idle", Perform(game, "DanceTogether(Ann, Bob)", "Ann", "Bob"));
         Assert.Equal("succeeded|Idle Die", Perform(game, "Die(Bob)", "Bob"));

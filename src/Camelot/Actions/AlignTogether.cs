@@ -70,8 +70,9 @@ namespace Camelot.Actions
 
         protected override bool IsAligned()
         {
-            // Both characters must reach their own pose before the step succeeds.
-            return base.IsAligned() && AreAnglesEqual(target.eulerAngles.y, targetRotationY) && IsCloseEnough(target.position, targetPosition);
+            // Both characters must reach their own pose before the step succeeds; a target that is
+            // not standing is not moved, so its pose is not awaited.
+            return base.IsAligned() && (!target.Character().Standing || AreAnglesEqual(target.eulerAngles.y, targetRotationY) && IsCloseEnough(target.position, targetPosition));
         }
 
         protected override void UpdateRotation()
