@@ -113,6 +113,8 @@ public class WorldTests
         game.Ok($"WalkToSpot(Bob, {spot.x}, 0, {spot.z})");
         Assert.True(Flat(bob.position, spot) < .5f);
         game.Ok($"WalkToSpot(Bob, {spot.x}, 2, {spot.z + 2})");
+        // Finished walks no longer listen to the game's messages.
+        Assert.Single(((Delegate)typeof(Camelot.Api.Messenger).GetField("Listen", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).GetInvocationList());
 
         game.Ok("StopMovement(Bob)");
         Assert.True(bob.GetComponent<NavMeshObstacle>().enabled);

@@ -93,8 +93,7 @@ namespace Camelot.Actions
                     canSucceed = true;
                 });
                 stopCounter = 0;
-                // The subscription is never removed in the code shown, so the handler keeps
-                // running after the action ends; it is guarded by the Running check.
+                // The subscription is removed when the walk stops, fails or succeeds.
                 Messenger.Listen += OnStoppedWalking;
             }
             else
@@ -217,6 +216,7 @@ namespace Camelot.Actions
 
         protected override void OnStop()
         {
+            Messenger.Listen -= OnStoppedWalking;
             if ((bool)character)
             {
                 character.controls.returnToPosition = true;
@@ -225,6 +225,7 @@ namespace Camelot.Actions
 
         protected override void OnFail()
         {
+            Messenger.Listen -= OnStoppedWalking;
             if ((bool)character)
             {
                 character.controls.returnToPosition = true;
@@ -233,6 +234,7 @@ namespace Camelot.Actions
 
         protected override void OnSucceed()
         {
+            Messenger.Listen -= OnStoppedWalking;
             if ((bool)character)
             {
                 character.controls.returnToPosition = true;

@@ -119,6 +119,7 @@ namespace Camelot.Actions
 
         protected override void OnStop()
         {
+            Messenger.Listen -= OnStoppedWalking;
             if ((bool)controls)
             {
                 controls.returnToPosition = true;
@@ -127,6 +128,7 @@ namespace Camelot.Actions
 
         protected override void OnFail()
         {
+            Messenger.Listen -= OnStoppedWalking;
             if ((bool)controls)
             {
                 controls.returnToPosition = true;
@@ -135,6 +137,7 @@ namespace Camelot.Actions
 
         protected override void OnSucceed()
         {
+            Messenger.Listen -= OnStoppedWalking;
             if ((bool)controls)
             {
                 controls.returnToPosition = true;
