@@ -27,8 +27,9 @@ namespace Camelot.Actions
 
 		protected override void OnStart ()
         {
-            // The temporary cameras are created here and are not destroyed anywhere in this class.
-            GameObject res = (GameObject)Object.Instantiate(new GameObject());
+            // The temporary cameras are created here; "second" is destroyed on success, "active"
+            // stays as the camera that renders.
+            GameObject res = new GameObject();
             res.name = "active";
             active = res.AddComponent<UnityEngine.Camera>();
 		    active.transform.position = Camelot.Controls.Camera.ActiveCamera.transform.position;
@@ -37,7 +38,7 @@ namespace Camelot.Actions
 		    // The mode is switched to Focus after "active" has copied the pose, so the copy holds
 		    // the view from before the switch.
 		    Camelot.Controls.Camera.Mode = Camelot.Controls.Camera.CameraMode.Focus;
-		    GameObject res2 = (GameObject)Object.Instantiate(new GameObject());
+		    GameObject res2 = new GameObject();
 		    res2.name = "second";
             second = res2.AddComponent<UnityEngine.Camera>();
 		    // "second" only records the pose to aim for, so it never renders.
@@ -78,6 +79,7 @@ namespace Camelot.Actions
 					// same.
 					if (Quaternion.Angle(active.transform.rotation, second.transform.rotation) < 0.01) 
 					{
+						Object.Destroy(second.gameObject);
 						Succeed();
 					}	
 				}
