@@ -104,7 +104,7 @@ namespace Camelot.Actions.Basic
             if (Status == Status.Running && projectile)
             {
                 // Have we reached the end?
-                if (projectile.transform.position == Adjust(target.transform.position))
+                if (target && projectile.transform.position == Adjust(target.transform.position))
                 {
                     // Unity's Vector3 == is approximate, and Lerp clamps to [0,1], so arrival
                     // needs the curve to reach 1 or more.
