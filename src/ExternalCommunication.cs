@@ -83,9 +83,9 @@ internal class ExternalCommunication : Communication
         this.subProcess.ErrorDataReceived += OnOutputErrorReceived;
         this.subProcess.Exited += OnExited;
         this.subProcess.Start();
-        // Only standard output is read asynchronously here; error lines reach
-        // OnOutputErrorReceived only if error reading is also begun.
+        // Both streams are read asynchronously, so error lines reach OnOutputErrorReceived.
         this.subProcess.BeginOutputReadLine();
+        this.subProcess.BeginErrorReadLine();
     }
 
     void OnOutputDataReceived(object sender, DataReceivedEventArgs e)

@@ -105,7 +105,8 @@ public class ModeTests
     {
         string folder = Directory.CreateTempSubdirectory("camelot").FullName;
         string script = Path.Combine(folder, "xp.sh");
-        File.WriteAllText(script, "echo 'start CreatePlace(Tavern, Tavern)'\nwhile read line; do echo \"$line\" >> replies.txt; done\n");
+        // The script first fills its error stream beyond a pipe's buffer.
+        File.WriteAllText(script, "yes err | head -c 200000 >&2\necho 'start CreatePlace(Tavern, Tavern)'\nwhile read line; do echo \"$line\" >> replies.txt; done\n");
         using var run = new ProgramRun(folder, new Dictionary<string, string> { ["UNITYENGINE_PLATFORM"] = "OSXPlayer" }, "external", script);
         // The script's line runs as a command, and its replies reach the script's input.
         Assert.True(run.WaitFor("succeeded CreatePlace(Tavern, Tavern)", 20));
