@@ -1165,67 +1165,66 @@ namespace ConsoleExperienceManager
 				Console.WriteLine("start SetPosition(Cupd5, CastleBedroom.Table.Left) ");
 				Console.WriteLine("start SetPosition(Cupd6, CastleBedroom.Table.Right)");
 
-				// The character here is sent as C. The replies awaited must match this text
-				// exactly.
-				Console.WriteLine("start Sit(C, CastleBedroom.Chair)");
+				// The replies awaited must match the sent text exactly.
+				Console.WriteLine("start Sit(CC, CastleBedroom.Chair)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Sit(C, CastleBedroom.Chair)");
+				} while (line != "succeeded Sit(CC, CastleBedroom.Chair)");
 				
-				Console.WriteLine("start Take(C, Cupd1)");
+				Console.WriteLine("start Take(CC, Cupd1)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Take(C, Cupd1)");
+				} while (line != "succeeded Take(CC, Cupd1)");
 				
-				Console.WriteLine("start Sit(C, CastleBedroom.Chair2)");
+				Console.WriteLine("start Sit(CC, CastleBedroom.Chair2)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Sit(C, CastleBedroom.Chair2)");
+				} while (line != "succeeded Sit(CC, CastleBedroom.Chair2)");
 				
-				Console.WriteLine("start Take(C, Cupd2)");
+				Console.WriteLine("start Take(CC, Cupd2)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Take(C, Cupd2)");
+				} while (line != "succeeded Take(CC, Cupd2)");
 				
-				Console.WriteLine("start Sit(C, CastleBedroom.Couch.Right)");
+				Console.WriteLine("start Sit(CC, CastleBedroom.Couch.Right)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Sit(C, CastleBedroom.Couch.Right)");
+				} while (line != "succeeded Sit(CC, CastleBedroom.Couch.Right)");
 				
-				Console.WriteLine("start Take(C, Cupd3)");
+				Console.WriteLine("start Take(CC, Cupd3)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Take(C, Cupd3)");
+				} while (line != "succeeded Take(CC, Cupd3)");
 				
-				Console.WriteLine("start Sit(C, CastleBedroom.Couch.Left)");
+				Console.WriteLine("start Sit(CC, CastleBedroom.Couch.Left)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Sit(C, CastleBedroom.Couch.Left)");
+				} while (line != "succeeded Sit(CC, CastleBedroom.Couch.Left)");
 				
-				Console.WriteLine("start Take(C, Cupd4)");
+				Console.WriteLine("start Take(CC, Cupd4)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Take(C, Cupd4)");
+				} while (line != "succeeded Take(CC, Cupd4)");
 
-				Console.WriteLine("start Take(C, Cupd5)");
+				Console.WriteLine("start Take(CC, Cupd5)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Take(C, Cupd5)");
+				} while (line != "succeeded Take(CC, Cupd5)");
 
-				Console.WriteLine("start Take(C, Cupd6)");
+				Console.WriteLine("start Take(CC, Cupd6)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Take(C, Cupd6)");
+				} while (line != "succeeded Take(CC, Cupd6)");
 			}
 			
 			
@@ -1239,77 +1238,77 @@ namespace ConsoleExperienceManager
 				Console.WriteLine("start SetPosition(Cupd4, DiningRoom.DiningTable.BackRight)");
 				Console.WriteLine("start SetPosition(Cupd5, DiningRoom.DiningTable.Left) ");
 				Console.WriteLine("start SetPosition(Cupd6, DiningRoom.DiningTable.Right)");
-			      	Console.WriteLine("start Sit(A, DiningRoom.ChairFrontLeft)");
+			      	Console.WriteLine("start Sit(AA, DiningRoom.ChairFrontLeft)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Sit(A, DiningRoom.ChairFrontLeft)");
+				} while (line != "succeeded Sit(AA, DiningRoom.ChairFrontLeft)");
 				
-				Console.WriteLine("start Take(A, Cupd1)");
+				Console.WriteLine("start Take(AA, Cupd1)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Take(A, Cupd1)");
+				} while (line != "succeeded Take(AA, Cupd1)");
 				
-				Console.WriteLine("start Sit(A, DiningRoom.ChairFrontRight)");
+				Console.WriteLine("start Sit(AA, DiningRoom.ChairFrontRight)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Sit(A, DiningRoom.ChairFrontRight)");
+				} while (line != "succeeded Sit(AA, DiningRoom.ChairFrontRight)");
 				
-				Console.WriteLine("start Take(A, Cupd2)");
+				Console.WriteLine("start Take(AA, Cupd2)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Take(A, Cupd2)");
+				} while (line != "succeeded Take(AA, Cupd2)");
 				
-				Console.WriteLine("start Sit(A, DiningRoom.ChairBackLeft)");
+				Console.WriteLine("start Sit(AA, DiningRoom.ChairBackLeft)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Sit(A, DiningRoom.ChairBackLeft)");
+				} while (line != "succeeded Sit(AA, DiningRoom.ChairBackLeft)");
 				
-				Console.WriteLine("start Take(A, Cupd3)");
+				Console.WriteLine("start Take(AA, Cupd3)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Take(A, Cupd3)");
+				} while (line != "succeeded Take(AA, Cupd3)");
 				
-				Console.WriteLine("start Sit(A, DiningRoom.ChairBackRight)");
+				Console.WriteLine("start Sit(AA, DiningRoom.ChairBackRight)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Sit(A, DiningRoom.ChairBackRight)");
+				} while (line != "succeeded Sit(AA, DiningRoom.ChairBackRight)");
 				
-				Console.WriteLine("start Take(A, Cupd4)");
+				Console.WriteLine("start Take(AA, Cupd4)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Take(A, Cupd4)");
+				} while (line != "succeeded Take(AA, Cupd4)");
 				
-				Console.WriteLine("start Sit(A, DiningRoom.ChairLeft)");
+				Console.WriteLine("start Sit(AA, DiningRoom.ChairLeft)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Sit(A, DiningRoom.ChairLeft)");
+				} while (line != "succeeded Sit(AA, DiningRoom.ChairLeft)");
 				
-				Console.WriteLine("start Take(A, Cupd5)");
+				Console.WriteLine("start Take(AA, Cupd5)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Take(A, Cupd5)");
+				} while (line != "succeeded Take(AA, Cupd5)");
 				
-				Console.WriteLine("start Sit(A, DiningRoom.ChairRight)");
+				Console.WriteLine("start Sit(AA, DiningRoom.ChairRight)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Sit(A, DiningRoom.ChairRight)");
+				} while (line != "succeeded Sit(AA, DiningRoom.ChairRight)");
 				
-				Console.WriteLine("start Take(A, Cupd6)");
+				Console.WriteLine("start Take(AA, Cupd6)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Take(A, Cupd6)");
+				} while (line != "succeeded Take(AA, Cupd6)");
 
 			}
 			
