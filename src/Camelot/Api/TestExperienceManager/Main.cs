@@ -68,8 +68,8 @@ namespace Camelot.Api.TestExperienceManager
 
         private List<Signature> actions = new List<Signature>();
         /// <summary>
-        /// Shared between the reader thread and the run thread without a lock; entries are the
-        /// action strings exactly as sent.
+        /// Shared between the reader thread and the run thread, which change it under its lock;
+        /// entries are the action strings exactly as sent.
         /// </summary>
         private List<string> running = new List<string>();
 
@@ -99,9 +99,12 @@ namespace Camelot.Api.TestExperienceManager
                 {
                     case var str
                         when str != null && (str.StartsWith("failed") || str.StartsWith("succeeded")):
-                        var i = running.IndexOf(str.Substring(str.IndexOf(" ") + 1));
-                        if (i >= 0)
-                            running.RemoveAt(i);
+                        lock (running)
+                        {
+                            var i = running.IndexOf(str.Substring(str.IndexOf(" ") + 1));
+                            if (i >= 0)
+                                running.RemoveAt(i);
+                        }
                         break;
 
                     default:
@@ -168,7 +171,8 @@ namespace Camelot.Api.TestExperienceManager
                 var action = GenerateFromSignature(actions[name]);
                 if (action != null)
                 {
-                    running.Add(action);
+                    lock (running)
+                        running.Add(action);
                     Console.WriteLine("start " + action);
                 }
             }
