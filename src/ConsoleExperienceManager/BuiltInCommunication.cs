@@ -123,8 +123,8 @@ namespace ConsoleExperienceManager
 		    // is cut off before sending, and its last word picks how to wait.
 		    if (thing.Contains("; wait"))
 		    {
-			// Sends only the part before ';'. The cut position is found in action, not in thing.
-			Console.WriteLine("start " + thing.Substring(0, action.IndexOf(';')));
+			// Sends only the part before ';'.
+			Console.WriteLine("start " + thing.Substring(0, thing.IndexOf(';')));
 			// The last space-separated word of the template is the wait mode: "started",
 			// "succeeded", or a whole number of seconds.
 			string wait = action.Split(' ').Last();
@@ -137,7 +137,7 @@ namespace ConsoleExperienceManager
 				// Quotes and semicolons are stripped from the expected reply, so a command sent as
 				// "Say('Hi')" is matched against "started Say(Hi)".
 				line = Console.ReadLine();
-			    } while (line != ("started " + thing.Substring(0, action.IndexOf(';')).Replace("'", "").Replace(";", "")));
+			    } while (line != ("started " + thing.Substring(0, thing.IndexOf(';')).Replace("'", "").Replace(";", "")));
 			}
 			else if (wait.Equals("succeeded"))
 			{
@@ -145,10 +145,8 @@ namespace ConsoleExperienceManager
 			    // dropped, as in the started case.
 			    do
 			    {
-				// This expected reply is built from the template action, not from the substituted
-				// text.
 				line = Console.ReadLine();
-			    } while (line != ("succeeded " + action.Substring(0, action.IndexOf(';')).Replace("'", "").Replace(";", "")));
+			    } while (line != ("succeeded " + thing.Substring(0, thing.IndexOf(';')).Replace("'", "").Replace(";", "")));
 			}
 			else
 				Thread.Sleep(Int32.Parse(wait) * 1000);
