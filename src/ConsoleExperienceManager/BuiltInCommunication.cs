@@ -83,7 +83,7 @@ namespace ConsoleExperienceManager
 			    }
 			    if (allMatch)
 			    {
-				varList.RemoveAt(i);
+				varList.RemoveAt(i--);
 			    }
 			}
 		    }
