@@ -1623,11 +1623,11 @@ namespace ConsoleExperienceManager
 			}
 			else if(line.Equals("input Take SpookyPath.Well"))
 			{
-				Console.WriteLine("start Take(Player, Cup3, Farm.Well)");
+				Console.WriteLine("start Take(Player, Cup3, SpookyPath.Well)");
 			}
 			else if(line.Equals("input Take ForestPath.Well"))
 			{
-				Console.WriteLine("start Take(Player, Cup3, Farm.Well)");
+				Console.WriteLine("start Take(Player, Cup3, ForestPath.Well)");
 			}
 			else if(line.Equals("input Open DiningRoom.Door"))
 			{
