@@ -1666,6 +1666,11 @@ namespace ConsoleExperienceManager
 				} while (line != "succeeded Exit(Player, DiningRoom.BackDoor, true)");
 				
 				Console.WriteLine("start Enter(Player, Dungeon.Door, true)");
+				do
+				{
+				    line = Console.ReadLine();
+				} while (line != "succeeded Enter(Player, Dungeon.Door, true)");
+				
 				Console.WriteLine("start EnableInput()");
 			}
 			else if(line.Equals("input Open Tavern.BackDoor"))
@@ -1772,6 +1777,11 @@ namespace ConsoleExperienceManager
 				} while (line != "succeeded Exit(Player, CastleBedroom.Door, true)");
 				
 				Console.WriteLine("start Enter(Player, CastleCrossroads.WestEnd, true)");
+				do
+				{
+				    line = Console.ReadLine();
+				} while (line != "succeeded Enter(Player, CastleCrossroads.WestEnd, true)");
+				
 				Console.WriteLine("start EnableInput()");
 			}
 			
