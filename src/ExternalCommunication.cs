@@ -115,6 +115,7 @@ internal class ExternalCommunication : Communication
     {
         if (this.subProcess != null && !this.subProcess.HasExited)
             this.subProcess.Kill();
+        this.subProcess?.Dispose();
     }
 
     /// <summary>
