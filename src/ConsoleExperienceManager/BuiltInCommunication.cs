@@ -83,7 +83,7 @@ namespace ConsoleExperienceManager
 			    }
 			    if (allMatch)
 			    {
-				varList.RemoveAt(i);
+				varList.RemoveAt(i--);
 			    }
 			}
 		    }
@@ -123,8 +123,8 @@ namespace ConsoleExperienceManager
 		    // is cut off before sending, and its last word picks how to wait.
 		    if (thing.Contains("; wait"))
 		    {
-			// Sends only the part before ';'. The cut position is found in action, not in thing.
-			Console.WriteLine("start " + thing.Substring(0, action.IndexOf(';')));
+			// Sends only the part before ';'.
+			Console.WriteLine("start " + thing.Substring(0, thing.IndexOf(';')));
 			// The last space-separated word of the template is the wait mode: "started",
 			// "succeeded", or a whole number of seconds.
 			string wait = action.Split(' ').Last();
@@ -137,7 +137,7 @@ namespace ConsoleExperienceManager
 				// Quotes and semicolons are stripped from the expected reply, so a command sent as
 				// "Say('Hi')" is matched against "started Say(Hi)".
 				line = Console.ReadLine();
-			    } while (line != ("started " + thing.Substring(0, action.IndexOf(';')).Replace("'", "").Replace(";", "")));
+			    } while (line != ("started " + thing.Substring(0, thing.IndexOf(';')).Replace("'", "").Replace(";", "")));
 			}
 			else if (wait.Equals("succeeded"))
 			{
@@ -145,10 +145,8 @@ namespace ConsoleExperienceManager
 			    // dropped, as in the started case.
 			    do
 			    {
-				// This expected reply is built from the template action, not from the substituted
-				// text.
 				line = Console.ReadLine();
-			    } while (line != ("succeeded " + action.Substring(0, action.IndexOf(';')).Replace("'", "").Replace(";", "")));
+			    } while (line != ("succeeded " + thing.Substring(0, thing.IndexOf(';')).Replace("'", "").Replace(";", "")));
 			}
 			else
 				Thread.Sleep(Int32.Parse(wait) * 1000);
@@ -1165,67 +1163,66 @@ namespace ConsoleExperienceManager
 				Console.WriteLine("start SetPosition(Cupd5, CastleBedroom.Table.Left) ");
 				Console.WriteLine("start SetPosition(Cupd6, CastleBedroom.Table.Right)");
 
-				// The character here is sent as C. The replies awaited must match this text
-				// exactly.
-				Console.WriteLine("start Sit(C, CastleBedroom.Chair)");
+				// The replies awaited must match the sent text exactly.
+				Console.WriteLine("start Sit(CC, CastleBedroom.Chair)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Sit(C, CastleBedroom.Chair)");
+				} while (line != "succeeded Sit(CC, CastleBedroom.Chair)");
 				
-				Console.WriteLine("start Take(C, Cupd1)");
+				Console.WriteLine("start Take(CC, Cupd1)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Take(C, Cupd1)");
+				} while (line != "succeeded Take(CC, Cupd1)");
 				
-				Console.WriteLine("start Sit(C, CastleBedroom.Chair2)");
+				Console.WriteLine("start Sit(CC, CastleBedroom.Chair2)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Sit(C, CastleBedroom.Chair2)");
+				} while (line != "succeeded Sit(CC, CastleBedroom.Chair2)");
 				
-				Console.WriteLine("start Take(C, Cupd2)");
+				Console.WriteLine("start Take(CC, Cupd2)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Take(C, Cupd2)");
+				} while (line != "succeeded Take(CC, Cupd2)");
 				
-				Console.WriteLine("start Sit(C, CastleBedroom.Couch.Right)");
+				Console.WriteLine("start Sit(CC, CastleBedroom.Couch.Right)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Sit(C, CastleBedroom.Couch.Right)");
+				} while (line != "succeeded Sit(CC, CastleBedroom.Couch.Right)");
 				
-				Console.WriteLine("start Take(C, Cupd3)");
+				Console.WriteLine("start Take(CC, Cupd3)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Take(C, Cupd3)");
+				} while (line != "succeeded Take(CC, Cupd3)");
 				
-				Console.WriteLine("start Sit(C, CastleBedroom.Couch.Left)");
+				Console.WriteLine("start Sit(CC, CastleBedroom.Couch.Left)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Sit(C, CastleBedroom.Couch.Left)");
+				} while (line != "succeeded Sit(CC, CastleBedroom.Couch.Left)");
 				
-				Console.WriteLine("start Take(C, Cupd4)");
+				Console.WriteLine("start Take(CC, Cupd4)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Take(C, Cupd4)");
+				} while (line != "succeeded Take(CC, Cupd4)");
 
-				Console.WriteLine("start Take(C, Cupd5)");
+				Console.WriteLine("start Take(CC, Cupd5)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Take(C, Cupd5)");
+				} while (line != "succeeded Take(CC, Cupd5)");
 
-				Console.WriteLine("start Take(C, Cupd6)");
+				Console.WriteLine("start Take(CC, Cupd6)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Take(C, Cupd6)");
+				} while (line != "succeeded Take(CC, Cupd6)");
 			}
 			
 			
@@ -1239,77 +1236,77 @@ namespace ConsoleExperienceManager
 				Console.WriteLine("start SetPosition(Cupd4, DiningRoom.DiningTable.BackRight)");
 				Console.WriteLine("start SetPosition(Cupd5, DiningRoom.DiningTable.Left) ");
 				Console.WriteLine("start SetPosition(Cupd6, DiningRoom.DiningTable.Right)");
-			      	Console.WriteLine("start Sit(A, DiningRoom.ChairFrontLeft)");
+			      	Console.WriteLine("start Sit(AA, DiningRoom.ChairFrontLeft)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Sit(A, DiningRoom.ChairFrontLeft)");
+				} while (line != "succeeded Sit(AA, DiningRoom.ChairFrontLeft)");
 				
-				Console.WriteLine("start Take(A, Cupd1)");
+				Console.WriteLine("start Take(AA, Cupd1)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Take(A, Cupd1)");
+				} while (line != "succeeded Take(AA, Cupd1)");
 				
-				Console.WriteLine("start Sit(A, DiningRoom.ChairFrontRight)");
+				Console.WriteLine("start Sit(AA, DiningRoom.ChairFrontRight)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Sit(A, DiningRoom.ChairFrontRight)");
+				} while (line != "succeeded Sit(AA, DiningRoom.ChairFrontRight)");
 				
-				Console.WriteLine("start Take(A, Cupd2)");
+				Console.WriteLine("start Take(AA, Cupd2)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Take(A, Cupd2)");
+				} while (line != "succeeded Take(AA, Cupd2)");
 				
-				Console.WriteLine("start Sit(A, DiningRoom.ChairBackLeft)");
+				Console.WriteLine("start Sit(AA, DiningRoom.ChairBackLeft)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Sit(A, DiningRoom.ChairBackLeft)");
+				} while (line != "succeeded Sit(AA, DiningRoom.ChairBackLeft)");
 				
-				Console.WriteLine("start Take(A, Cupd3)");
+				Console.WriteLine("start Take(AA, Cupd3)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Take(A, Cupd3)");
+				} while (line != "succeeded Take(AA, Cupd3)");
 				
-				Console.WriteLine("start Sit(A, DiningRoom.ChairBackRight)");
+				Console.WriteLine("start Sit(AA, DiningRoom.ChairBackRight)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Sit(A, DiningRoom.ChairBackRight)");
+				} while (line != "succeeded Sit(AA, DiningRoom.ChairBackRight)");
 				
-				Console.WriteLine("start Take(A, Cupd4)");
+				Console.WriteLine("start Take(AA, Cupd4)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Take(A, Cupd4)");
+				} while (line != "succeeded Take(AA, Cupd4)");
 				
-				Console.WriteLine("start Sit(A, DiningRoom.ChairLeft)");
+				Console.WriteLine("start Sit(AA, DiningRoom.ChairLeft)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Sit(A, DiningRoom.ChairLeft)");
+				} while (line != "succeeded Sit(AA, DiningRoom.ChairLeft)");
 				
-				Console.WriteLine("start Take(A, Cupd5)");
+				Console.WriteLine("start Take(AA, Cupd5)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Take(A, Cupd5)");
+				} while (line != "succeeded Take(AA, Cupd5)");
 				
-				Console.WriteLine("start Sit(A, DiningRoom.ChairRight)");
+				Console.WriteLine("start Sit(AA, DiningRoom.ChairRight)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Sit(A, DiningRoom.ChairRight)");
+				} while (line != "succeeded Sit(AA, DiningRoom.ChairRight)");
 				
-				Console.WriteLine("start Take(A, Cupd6)");
+				Console.WriteLine("start Take(AA, Cupd6)");
 				do
 				{
 				    line = Console.ReadLine();
-				} while (line != "succeeded Take(A, Cupd6)");
+				} while (line != "succeeded Take(AA, Cupd6)");
 
 			}
 			
@@ -1626,11 +1623,11 @@ namespace ConsoleExperienceManager
 			}
 			else if(line.Equals("input Take SpookyPath.Well"))
 			{
-				Console.WriteLine("start Take(Player, Cup3, Farm.Well)");
+				Console.WriteLine("start Take(Player, Cup3, SpookyPath.Well)");
 			}
 			else if(line.Equals("input Take ForestPath.Well"))
 			{
-				Console.WriteLine("start Take(Player, Cup3, Farm.Well)");
+				Console.WriteLine("start Take(Player, Cup3, ForestPath.Well)");
 			}
 			else if(line.Equals("input Open DiningRoom.Door"))
 			{
@@ -1669,6 +1666,11 @@ namespace ConsoleExperienceManager
 				} while (line != "succeeded Exit(Player, DiningRoom.BackDoor, true)");
 				
 				Console.WriteLine("start Enter(Player, Dungeon.Door, true)");
+				do
+				{
+				    line = Console.ReadLine();
+				} while (line != "succeeded Enter(Player, Dungeon.Door, true)");
+				
 				Console.WriteLine("start EnableInput()");
 			}
 			else if(line.Equals("input Open Tavern.BackDoor"))
@@ -1775,6 +1777,11 @@ namespace ConsoleExperienceManager
 				} while (line != "succeeded Exit(Player, CastleBedroom.Door, true)");
 				
 				Console.WriteLine("start Enter(Player, CastleCrossroads.WestEnd, true)");
+				do
+				{
+				    line = Console.ReadLine();
+				} while (line != "succeeded Enter(Player, CastleCrossroads.WestEnd, true)");
+				
 				Console.WriteLine("start EnableInput()");
 			}
 			
