@@ -139,6 +139,8 @@ public class PerformanceTests
     public void Camera()
     {
         var game = new Game();
+        // The starting camera may have no listener of its own.
+        UnityEngine.Object.Destroy(CameraControl.ActiveCamera.GetComponent<AudioListener>());
         game.Ok("CreatePlace(Tavern, Tavern)", "CreateCharacter(Ann, f)", "SetPosition(Ann, Tavern)", "SetCameraFocus(Ann)");
         Character ann = Game.Find("Ann").Character();
 

@@ -36,7 +36,7 @@ using Random = UnityEngine.Random;
             // Only one AudioListener is kept enabled, the one on the new camera. A listener is
             // added if that camera has none.
             private set {
-                if (instance.active_camera) {
+                if (instance.active_camera && instance.active_camera.GetComponent<AudioListener>()) {
                     instance.active_camera.GetComponent<AudioListener>().enabled = false;
                 }
                 if (value.GetComponent<AudioListener>()) {
