@@ -194,6 +194,7 @@ namespace UnityEngine
     public class AnimationState
     {
         public float speed { get; set; } = 1f;
+        public float time { get; set; }
     }
 
     public class AnimationClip : Object
