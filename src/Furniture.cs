@@ -117,8 +117,10 @@ public class Furniture : Entity
         if (openAnimation != null)
         {
             openAnimation.clip = AnimationClip;
-            // Speed -1 plays the same clip backwards for closing.
+            // Speed -1 plays the same clip backwards for closing, from its end.
             openAnimation[AnimationClip.name].speed = speed;
+            if (speed < 0)
+                openAnimation[AnimationClip.name].time = AnimationLength;
             openAnimation.Play();
             // The wait uses the clip length at normal speed.
             yield return new WaitForSeconds(AnimationLength);

@@ -199,7 +199,11 @@ public class WorldTests
 
         game.Ok("OpenFurniture(Bob, Cupboard)");
         Assert.True(furniture.open);
-        game.Ok("CloseFurniture(Bob, Cupboard)");
+        // Closing plays the clip backwards, from its end.
+        game.Send("start CloseFurniture(Bob, Cupboard)");
+        for (int i = 0; i < 600 && animation["Open"].speed > 0; i++) game.Frames();
+        Assert.Equal(.5f, animation["Open"].time);
+        Assert.True(game.Until(z => z == "succeeded CloseFurniture(Bob, Cupboard)"));
         Assert.False(furniture.open);
         game.Ok("HideFurniture(Cupboard)");
         Assert.False(main.activeSelf);
