@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -252,10 +253,14 @@ public class PerformanceTests
 
         // CharacterSliders, with its rows from a sheet: a slider changed in the inspector sets the
         // blend shape between its rows on the next frame; LogBlendShapes then writes the weights.
-        File.WriteAllText(Path.Combine(folder, "sliders.csv"), "Slider,Value,Shape,Blend\nGrief,0,Sad,0\nGrief,50,Sad,100\n");
+        File.WriteAllText(Path.Combine(folder, "sliders.csv"), "Slider,Value,Shape,Blend\nGrief,0,Sad,0\nGrief,50.0,Sad,100\n");
         CharacterSliders sliders = ann.AddComponent<CharacterSliders>();
         sliders.path = Path.Combine(folder, "sliders.csv");
+        // The sheet's dotted values read the same where the decimal separator is a comma.
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         sliders.PopulateValues();
+        CultureInfo.CurrentCulture = culture;
         sliders.values[0] = 20f;
         game.Frames();
         LogBlendShapes log = ann.AddComponent<LogBlendShapes>();

@@ -1,6 +1,7 @@
 using Camelot.Extensions;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -195,10 +196,10 @@ namespace Camelot.Entities
 
                 string[] values = line.Split(',');
                 string slider = values[0];
-                float sliderValue = Convert.ToSingle(values[1]);
+                float sliderValue = Convert.ToSingle(values[1], CultureInfo.InvariantCulture);
                 // Dots become "__" so the Genesis3 lookup above can split on it.
                 string blendShape = values[2].Replace(".", "__");
-                float blendValue = Convert.ToSingle(values[3]);
+                float blendValue = Convert.ToSingle(values[3], CultureInfo.InvariantCulture);
 
                 sliderBlendValues.Add(new SliderBlendValue(slider, sliderValue, blendShape, blendValue));
             }
