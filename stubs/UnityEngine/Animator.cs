@@ -84,7 +84,8 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { floats[name] = value; }
         public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
         public void SetTrigger(string name) { triggers.Add(name); }
-        public void ResetTrigger(string name) { triggers.Remove(name); }
+        /// <summary>As in Unity, a bool parameter of the name is reset as well.</summary>
+        public void ResetTrigger(string name) { triggers.Remove(name); bools.Remove(name); }
 
         /// <summary>Goes to the state at once (exit and enter, no transition).</summary>
         public void Play(string stateName, int layer, float normalizedTime)
