@@ -58,7 +58,10 @@ public class PerformanceTests
 
         // Each animation plays to its end (back to Idle) before the action succeeds.
         Assert.Equal("succeeded|on off", Perform(game, "Projectile(Ann, Bob)", "Fireball(Clone)"));
+        // A one-shot leaves a run (as through a portal) running.
+        ann.GetComponent<Character>().Animate(Character.Animations.Run);
         Assert.Equal("succeeded|Idle Cast Idle CastSelf Idle|off on off", Perform(game, "Cast(Ann, Bob)", "Ann", "Fireball(Clone)"));
+        Assert.True(ann.GetComponentInChildren<Animator>().GetBool("Run"));
         Assert.Equal("succeeded|Idle Attack Idle|Idle Hit Idle", Perform(game, "Attack(Ann, Bob)", "Ann", "Bob"));
         Assert.InRange(Vector3.Distance(ann.position, bob.position), 0f, .5f);
         Assert.NotNull(bob.Find("Blood(Clone)"));

@@ -89,9 +89,10 @@ namespace Camelot.Controls {
 
         void Reset() {
             foreach (var key in Enum.GetNames(typeof(Character.Animations))) {
-                // Standing is a bool and None has no parameter, so resetting them as triggers is
-                // skipped.
+                // Standing, Run and Walk are bools and None has no parameter, so resetting them as
+                // triggers is skipped.
                 if (key == Character.Animations.Standing.ToString()) { continue; }
+                if (key == Character.Animations.Run.ToString() || key == Character.Animations.Walk.ToString()) { continue; }
                 if (key == Character.Animations.None.ToString()) { continue; }
                 animator.ResetTrigger(key.ToString());
             }
