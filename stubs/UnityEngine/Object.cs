@@ -61,11 +61,11 @@ namespace UnityEngine
             if (go) { go.keptOnLoad = true; }
         }
 
-        /// <summary>Objects on active GameObjects only.</summary>
-        public static T[] FindObjectsOfType<T>() where T : Object
+        /// <summary>Objects on active GameObjects only, unless inactive ones are included.</summary>
+        public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object
         {
             var found = new List<T>();
-            foreach (GameObject go in Host.objects.Where(o => o.activeInHierarchy))
+            foreach (GameObject go in Host.objects.Where(o => includeInactive || o.activeInHierarchy))
             {
                 if (go is T g) { found.Add(g); }
                 found.AddRange(go.components.OfType<T>());
