@@ -18,7 +18,7 @@ public class Test_DropDown : MonoBehaviour
         dropdown.options.Clear();
 
         // Assumes every Animator in the scene has a Test_Outfits component.
-        chars = FindObjectsOfType<Animator>().Select(z => z.GetComponent<Test_Outfits>()).ToList();
+        chars = FindObjectsOfType<Animator>(true).Select(z => z.GetComponent<Test_Outfits>()).ToList();
 
         dropdown.options.AddRange(chars.Select(z => new Dropdown.OptionData(z.name)).ToList());
 

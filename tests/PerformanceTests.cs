@@ -282,9 +282,11 @@ public class PerformanceTests
         typeof(TimeOfDay).GetMethod("OnValidate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(time, null);
         Assert.Equal((time.nightForest, .3f, false, true), (RenderSettings.skybox, RenderSettings.ambientIntensity, day.activeSelf, night.activeSelf));
 
-        // The outfit test screen: the second dropdown lists the chosen character's outfits and shows
-        // the one chosen; choosing another character shows only that one, with its list.
-        var chars = new[] { "Knight", "Maid" }.Select(z => new GameObject(z).AddComponent<Test_Outfits>()).ToList();
+        // The outfit test screen (a scene of its own): the second dropdown lists the chosen
+        // character's outfits and shows the one chosen; choosing another character shows only that
+        // one, with its list.
+        Host.Reset();
+        var chars = new[] { "Knight", "Maid" }.Select(z => new GameObject(z).AddComponent<Animator>().gameObject.AddComponent<Test_Outfits>()).ToList();
         chars.ForEach(z => z.outfits = new[] { "Plain", "Fine" }.Select(y => new GameObject(z.name + y)).ToList());
         Test_DropDown main = new GameObject("Characters").AddComponent<Dropdown>().gameObject.AddComponent<Test_DropDown>();
         Test_DropDown2 other = new GameObject("Outfits").AddComponent<Dropdown>().gameObject.AddComponent<Test_DropDown2>();
@@ -297,6 +299,10 @@ public class PerformanceTests
         main.ChangeChar();
         Assert.Equal(new[] { "MaidPlain", "MaidFine" }, other.dropdown.options.Select(z => z.text));
         Assert.Equal(new[] { false, true, false, true }, chars.Select(z => z.gameObject).Concat(chars[1].outfits).Select(z => z.activeSelf));
+        // Validated again, with Knight hidden, it still lists both characters.
+        typeof(Test_DropDown).GetMethod("OnValidate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, null);
+        Assert.Equal(new[] { "Knight", "Maid" }, main.dropdown.options.Select(z => z.text));
+        Assert.Equal(new[] { false, true }, chars.Select(z => z.gameObject.activeSelf));
     }
 
     [Fact]
