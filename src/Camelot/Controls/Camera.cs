@@ -79,8 +79,8 @@ using Random = UnityEngine.Random;
 
         void Update() {
             // Focus mode copies the target's own focus camera pose and lens every frame instead of
-            // activating that camera.
-            if (target && mode == CameraMode.Focus) {
+            // activating that camera; a target without one has nothing to copy.
+            if (target && mode == CameraMode.Focus && target.FocusCamera) {
                 FocusCamera.transform.position = Target.FocusCamera.transform.position;
                 FocusCamera.transform.rotation = Target.FocusCamera.transform.rotation;
                 FocusCamera.fieldOfView = target.FocusCamera.fieldOfView;
