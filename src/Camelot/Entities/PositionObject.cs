@@ -42,7 +42,7 @@ namespace Camelot.Entities {
                     flag = PutOnSurface(position);
                 }
             } else if (position.Place()) {
-                Teleport(position);
+                flag = Teleport(position);
             } else if (position.CurrentPlace()) {
                 // A destination that is not a place but lies in one is passed as the exact spot,
                 // with its place as the new parent.
