@@ -107,6 +107,8 @@ namespace Camelot.Controls {
                         StopWalking();
                         isMoving = false;
                     }
+                } else {
+                    stopCounter = stopCounterDuration;
                 }
             }
             // This re-issues MoveTo every frame until the position matches exactly. MoveTo clears
