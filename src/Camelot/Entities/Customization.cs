@@ -219,8 +219,9 @@ namespace Camelot.Entities
                 foreach (var hairstyle in hairstyles[name])
                 {
                     Renderer rend = hairstyle.GetComponent<Renderer>();
-                    // Copies the material so the colour change does not reach the shared original.
-                    Material material = new Material(rend.materials[0]);
+                    // The renderer's own copy of its material, made once, takes the colour, so the
+                    // change does not reach the shared original.
+                    Material material = rend.material;
                     material.color = color;
                     rend.material = material;
                 }
