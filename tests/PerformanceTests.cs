@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -57,7 +58,10 @@ public class PerformanceTests
 
         // Each animation plays to its end (back to Idle) before the action succeeds.
         Assert.Equal("succeeded|on off", Perform(game, "Projectile(Ann, Bob)", "Fireball(Clone)"));
+        // A one-shot leaves a run (as through a portal) running.
+        ann.GetComponent<Character>().Animate(Character.Animations.Run);
         Assert.Equal("succeeded|Idle Cast Idle|off on off", Perform(game, "Cast(Ann, Bob)", "Ann", "Fireball(Clone)"));
+        Assert.True(ann.GetComponentInChildren<Animator>().GetBool("Run"));
         Assert.Equal("succeeded|Idle CastSelf Idle", Perform(game, "Cast(Ann)", "Ann"));
         Assert.Equal("succeeded|Idle Attack Idle|Idle Hit Idle", Perform(game, "Attack(Ann, Bob)", "Ann", "Bob"));
         Assert.InRange(Vector3.Distance(ann.position, bob.position), 0f, .5f);
@@ -143,6 +147,8 @@ public class PerformanceTests
     public void Camera()
     {
         var game = new Game();
+        // The starting camera may have no listener of its own.
+        UnityEngine.Object.Destroy(CameraControl.ActiveCamera.GetComponent<AudioListener>());
         game.Ok("CreatePlace(Tavern, Tavern)", "CreateCharacter(Ann, f)", "SetPosition(Ann, Tavern)", "SetCameraFocus(Ann)");
         Character ann = Game.Find("Ann").Character();
 
@@ -258,10 +264,14 @@ public class PerformanceTests
 
         // CharacterSliders, with its rows from a sheet: a slider changed in the inspector sets the
         // blend shape between its rows on the next frame; LogBlendShapes then writes the weights.
-        File.WriteAllText(Path.Combine(folder, "sliders.csv"), "Slider,Value,Shape,Blend\nGrief,0,Sad,0\nGrief,50,Sad,100\n");
+        File.WriteAllText(Path.Combine(folder, "sliders.csv"), "Slider,Value,Shape,Blend\nGrief,0,Sad,0\nGrief,50.0,Sad,100\n");
         CharacterSliders sliders = ann.AddComponent<CharacterSliders>();
         sliders.path = Path.Combine(folder, "sliders.csv");
+        // The sheet's dotted values read the same where the decimal separator is a comma.
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         sliders.PopulateValues();
+        CultureInfo.CurrentCulture = culture;
         sliders.values[0] = 20f;
         game.Frames();
         LogBlendShapes log = ann.AddComponent<LogBlendShapes>();
@@ -280,9 +290,11 @@ public class PerformanceTests
         typeof(TimeOfDay).GetMethod("OnValidate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(time, null);
         Assert.Equal((time.nightForest, .3f, false, true), (RenderSettings.skybox, RenderSettings.ambientIntensity, day.activeSelf, night.activeSelf));
 
-        // The outfit test screen: the second dropdown lists the chosen character's outfits and shows
-        // the one chosen; choosing another character shows only that one, with its list.
-        var chars = new[] { "Knight", "Maid" }.Select(z => new GameObject(z).AddComponent<Test_Outfits>()).ToList();
+        // The outfit test screen (a scene of its own): the second dropdown lists the chosen
+        // character's outfits and shows the one chosen; choosing another character shows only that
+        // one, with its list.
+        Host.Reset();
+        var chars = new[] { "Knight", "Maid" }.Select(z => new GameObject(z).AddComponent<Animator>().gameObject.AddComponent<Test_Outfits>()).ToList();
         chars.ForEach(z => z.outfits = new[] { "Plain", "Fine" }.Select(y => new GameObject(z.name + y)).ToList());
         Test_DropDown main = new GameObject("Characters").AddComponent<Dropdown>().gameObject.AddComponent<Test_DropDown>();
         Test_DropDown2 other = new GameObject("Outfits").AddComponent<Dropdown>().gameObject.AddComponent<Test_DropDown2>();
@@ -295,6 +307,10 @@ public class PerformanceTests
         main.ChangeChar();
         Assert.Equal(new[] { "MaidPlain", "MaidFine" }, other.dropdown.options.Select(z => z.text));
         Assert.Equal(new[] { false, true, false, true }, chars.Select(z => z.gameObject).Concat(chars[1].outfits).Select(z => z.activeSelf));
+        // Validated again, with Knight hidden, it still lists both characters.
+        typeof(Test_DropDown).GetMethod("OnValidate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, null);
+        Assert.Equal(new[] { "Knight", "Maid" }, main.dropdown.options.Select(z => z.text));
+        Assert.Equal(new[] { false, true }, chars.Select(z => z.gameObject.activeSelf));
     }
 
     [Fact]

@@ -36,7 +36,7 @@ using Random = UnityEngine.Random;
             // Only one AudioListener is kept enabled, the one on the new camera. A listener is
             // added if that camera has none.
             private set {
-                if (instance.active_camera) {
+                if (instance.active_camera && instance.active_camera.GetComponent<AudioListener>()) {
                     instance.active_camera.GetComponent<AudioListener>().enabled = false;
                 }
                 if (value.GetComponent<AudioListener>()) {
@@ -79,8 +79,8 @@ using Random = UnityEngine.Random;
 
         void Update() {
             // Focus mode copies the target's own focus camera pose and lens every frame instead of
-            // activating that camera.
-            if (target && mode == CameraMode.Focus) {
+            // activating that camera; a target without one has nothing to copy.
+            if (target && mode == CameraMode.Focus && target.FocusCamera) {
                 FocusCamera.transform.position = Target.FocusCamera.transform.position;
                 FocusCamera.transform.rotation = Target.FocusCamera.transform.rotation;
                 FocusCamera.fieldOfView = target.FocusCamera.fieldOfView;
