@@ -61,10 +61,10 @@ namespace Camelot.Actions
       // When no list exists the action neither succeeds nor fails, so it stays running.
       if (list)
       {
-        GameObject obj = list.GetComponent<ListScript>().Add(objName, description);
+        GameObject entry = list.Add(objName, description);
 
         // A null result from Add makes the action fail before any buttons are copied.
-        if (obj == null)
+        if (entry == null)
         {
           Fail();
 
@@ -83,7 +83,7 @@ namespace Camelot.Actions
             // matches the default action is flagged through the last argument.
             foreach (Interactable.Button button in interactable.GetButtons(out string icon))
             {
-              obj.Interactable().Enable(button.name, button.icon, button.description, button.name == icon);
+              entry.Interactable().Enable(button.name, button.icon, button.description, button.name == icon);
             }
           }
         }

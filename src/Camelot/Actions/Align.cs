@@ -22,7 +22,7 @@ namespace Camelot.Actions
 
         protected Character character;
         protected Transform target;
-        protected Transform cs;
+        protected Transform goalPose;
 
         protected Vector3 characterPosition;
         protected float characterRotationY;
@@ -58,11 +58,9 @@ namespace Camelot.Actions
                 return;
             }
 
-            Item itemToAlignTo = null;
             Item targetItem = target.gameObject.Item();
-            itemToAlignTo = targetItem;
             // An item target must have a surface to stand at; without one the step fails.
-            if (targetItem && itemToAlignTo.Surface == null)
+            if (targetItem && targetItem.Surface == null)
             {
                 Fail();
                 return;
@@ -71,9 +69,9 @@ namespace Camelot.Actions
             startTime = Time.time;
             // The goal pose is taken from an interactable's arrow nearest the subject, else the
             // entity's default position, else the target itself.
-            cs = position(subject);
-            characterPosition = cs.position;
-            characterRotationY = cs.eulerAngles.y;
+            goalPose = GoalPose(subject);
+            characterPosition = goalPose.position;
+            characterRotationY = goalPose.eulerAngles.y;
             // Movement is 0.3 of the character's control speed, e.g. a speed of 2 gives 0.6 units
             // per second.
             speed = character.controls.GetSpeed() * speedModifier;
@@ -92,7 +90,7 @@ namespace Camelot.Actions
             return false;
         }
 
-        Transform position(Transform relative)
+        Transform GoalPose(Transform relative)
         {
             if (target.Interactable())
             {
@@ -144,10 +142,10 @@ namespace Camelot.Actions
         protected virtual void UpdateRotation() {
             if (character && character.Standing) {
                 float moveThisUpdate = ROTATION_SPEED * Time.deltaTime;
-                Vector3 chsModifyEa = character.transform.eulerAngles;
+                Vector3 eulerAngles = character.transform.eulerAngles;
                 // Turns at most 180 degrees per second along the shortest way round.
-                chsModifyEa.y = Mathf.MoveTowardsAngle(character.transform.eulerAngles.y, characterRotationY, moveThisUpdate);
-                character.transform.eulerAngles = chsModifyEa;
+                eulerAngles.y = Mathf.MoveTowardsAngle(character.transform.eulerAngles.y, characterRotationY, moveThisUpdate);
+                character.transform.eulerAngles = eulerAngles;
             }
         }
 

@@ -34,7 +34,7 @@ namespace Camelot.Actions
                 // the two end up facing opposite ways.
                 targetRotationY = Vector3.SignedAngle(Vector3.forward, character.transform.position - target.position, Vector3.up);
                 characterRotationY = Vector3.SignedAngle(Vector3.forward, target.position - character.transform.position, Vector3.up);
-                float distanceFromMid = (target.position - cs.position).magnitude / 2;
+                float distanceFromMid = (target.position - goalPose.position).magnitude / 2;
                 targetPosition = (target.position - midPoint).normalized * distanceFromMid + midPoint;
                 characterPosition = (character.transform.position - midPoint).normalized * distanceFromMid + midPoint;
 
@@ -81,10 +81,10 @@ namespace Camelot.Actions
 
             if (target.Character() && target.Character().Standing)
             {
-                float distanceThisUpdate = ROTATION_SPEED * Time.deltaTime;
-                Vector3 chsModifyEa = target.eulerAngles;
-                chsModifyEa.y = Mathf.MoveTowardsAngle(target.eulerAngles.y, targetRotationY, distanceThisUpdate);
-                target.eulerAngles = chsModifyEa;
+                float moveThisUpdate = ROTATION_SPEED * Time.deltaTime;
+                Vector3 eulerAngles = target.eulerAngles;
+                eulerAngles.y = Mathf.MoveTowardsAngle(target.eulerAngles.y, targetRotationY, moveThisUpdate);
+                target.eulerAngles = eulerAngles;
             }
             
         }
@@ -95,9 +95,9 @@ namespace Camelot.Actions
 
             if (target.Character() && target.Character().Standing)
             {
-                float distanceThisUpdate = speed * Time.deltaTime;
+                float moveThisUpdate = speed * Time.deltaTime;
                 targetPosition.y = target.position.y;
-                target.position = Vector3.MoveTowards(target.position, targetPosition, distanceThisUpdate);
+                target.position = Vector3.MoveTowards(target.position, targetPosition, moveThisUpdate);
             }
         }
 

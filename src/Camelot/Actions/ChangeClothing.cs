@@ -34,7 +34,7 @@ namespace Camelot.Actions
             GameObject target = GameObject.Find(Arguments[0]);
             if (target)
             {
-                if ((bool)(character = target.Character()))
+                if (character = target.Character())
                 {
                     Entities.Customization customization = character.GetComponent<Camelot.Entities.Customization>();
                     customization.Initialize();
@@ -47,10 +47,9 @@ namespace Camelot.Actions
                         list.Add("warlock");
                         list.Add("witch");
                         list.Add("bandit");
-                        List<string> list2 = list;
                         if (character.profile.hairStyle != Camelot.Entities.HairStyles.Bald.ToString())
                         {
-                            if (list2.Contains(outfit.ToLower()))
+                            if (list.Contains(outfit.ToLower()))
                             {
                                 // The second argument is false only for Bandit, so Bandit hides
                                 // the hair differently from the other covering outfits.

@@ -34,7 +34,7 @@ namespace Camelot.Actions
       // The action succeeds whether or not a list exists.
       if (list)
       {
-        list.GetComponent<ListScript>().Clear();
+        list.Clear();
 
         Succeed();
       }

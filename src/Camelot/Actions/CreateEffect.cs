@@ -29,9 +29,9 @@ namespace Camelot.Actions
 
         protected override void OnStart()
         {
-            GameObject entity = Place.Find(Arguments[0]);
+            GameObject entityObject = Place.Find(Arguments[0]);
 
-            if (entity && (this.entity = entity.Entity()))
+            if (entityObject && (this.entity = entityObject.Entity()))
             {
                 Effects effect = Effects.diamond;
                 // With three or more arguments the second must be an effect name and the third a
@@ -67,10 +67,10 @@ namespace Camelot.Actions
 
         protected void Create(string effect)
         {
-            GameObject prefab = PrefabManager.Get(effect.ToString());
+            GameObject prefab = PrefabManager.Get(effect);
             Transform effectPosition = entity.GetEffectPosition(prefab.tag);
             effectObject = Object.Instantiate(prefab, effectPosition);
-            effectObject.name = effect.ToString();
+            effectObject.name = effect;
             // Placed exactly on the anchor before OnCreate runs, so subclasses see the final
             // position.
             effectObject.transform.localPosition = Vector3.zero;

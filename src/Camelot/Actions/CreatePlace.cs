@@ -47,7 +47,7 @@ namespace Camelot.Actions
         {
             GameObject gameObject = UnityEngine.Object.Instantiate(prefab);
             gameObject.name = name;
-            gameObject.transform.Translate((float)(UNITS * locations++), 0f, 0f);
+            gameObject.transform.Translate(UNITS * locations++, 0f, 0f);
             GenerateNames(gameObject, gameObject.name);
         }
 
@@ -60,15 +60,15 @@ namespace Camelot.Actions
             for (int i = 0; i < newGameObject.transform.childCount; i++)
             {
                 Transform child = newGameObject.transform.GetChild(i);
-                if ((bool)child.Entity())
+                if (child.Entity())
                 {
                     UpdateName(child.Entity(), place);
                 }
-                else if ((bool)child.Position())
+                else if (child.Position())
                 {
                     child.Position().UpdateName(place);
                 }
-                else if ((bool)child.GetComponent<SeatPosition>())
+                else if (child.GetComponent<SeatPosition>())
                 {
                     child.GetComponent<SeatPosition>().UpdateName();
                 }

@@ -25,12 +25,12 @@ namespace Camelot.Actions
 
         protected override void OnStart()
         {
-            GameObject effect = Place.Find(Arguments[0]);
+            GameObject entityObject = Place.Find(Arguments[0]);
             string name = null;
             if (Arguments.Length > 1)
                 name = Arguments[1];
 
-            entity = effect.Entity();
+            entity = entityObject.Entity();
             if (!entity)
             {
                 Fail();

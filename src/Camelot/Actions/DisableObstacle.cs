@@ -23,10 +23,10 @@ namespace Camelot.Actions
         protected override void OnStart()
         {
             GameObject gameObject = Entities.Place.Find(Arguments[0]);
-            if ((bool)gameObject)
+            if (gameObject)
             {
                 Camelot.Entities.Character character = null;
-                if ((bool)(character = gameObject.Character()))
+                if (character = gameObject.Character())
                 {
                     character.controls.DisableNavMeshObstacle();
                 }
@@ -41,10 +41,10 @@ namespace Camelot.Actions
         protected override void OnStop()
         {
             GameObject gameObject = Entities.Place.Find(Arguments[0]);
-            if ((bool)gameObject)
+            if (gameObject)
             {
                 Camelot.Entities.Character character = null;
-                if ((bool)(character = gameObject.Character()))
+                if (character = gameObject.Character())
                 {
                     character.controls.EnableNavMeshObstacle();
                 }

@@ -22,12 +22,12 @@ namespace Camelot.Actions
             string agent = Arguments[0];
             string portal = Arguments[1];
 
-            GameObject obj = Place.Find(portal);
-            if (!obj) {
+            GameObject portalObject = Place.Find(portal);
+            if (!portalObject) {
                 Fail();
                 return null;
             }
-            Portal port = obj.GetComponent<Portal>();
+            Portal port = portalObject.GetComponent<Portal>();
 
             if (!port) {
                 Fail();

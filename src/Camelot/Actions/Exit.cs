@@ -24,12 +24,12 @@ namespace Camelot.Actions
         {
             string agent = Arguments[0];
 
-            GameObject obj = Place.Find(Arguments[1]);
-            if (!obj) {
+            GameObject portalObject = Place.Find(Arguments[1]);
+            if (!portalObject) {
                 Fail();
                 return null;
             }
-            Portal port = obj.GetComponent<Portal>();
+            Portal port = portalObject.GetComponent<Portal>();
             if (!port) {
                 Fail();
                 return null;

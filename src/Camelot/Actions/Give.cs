@@ -25,16 +25,15 @@ namespace Camelot.Actions
 		/// </summary>
 		protected override List<Action> GetActions()
         {
-            string target1 = Arguments[0];
-            string target2 = Arguments[1];
-            string target3 = Arguments[2];
+            string giver = Arguments[0];
+            string receiver = Arguments[2];
 
 		    List<Action> subActions = new List<Action>();
 
-		    subActions.Add(new DisableTargetInput(target1));
+		    subActions.Add(new DisableTargetInput(giver));
 		    // The taker's input is disabled too, so neither character can move during the
 		    // hand-over.
-		    subActions.Add(new DisableTargetInput(target3));
+		    subActions.Add(new DisableTargetInput(receiver));
 
 		    subActions.Add(new WalkTo(Arguments[0], Arguments[2]));
             subActions.Add(new UsingLocal(
@@ -50,8 +49,8 @@ namespace Camelot.Actions
                     new LookAt(Arguments[2]), new LookAt(Arguments[0])),
                 Arguments[2], Arguments[0]));
 
-		    subActions.Add(new EnableTargetInput(target3));
-		    subActions.Add(new EnableTargetInput(target1));
+		    subActions.Add(new EnableTargetInput(receiver));
+		    subActions.Add(new EnableTargetInput(giver));
 		    return subActions;
         }
     }

@@ -39,7 +39,7 @@ namespace Camelot.Actions
         // A missing list makes the action fail with input unchanged.
         Input.isEnabled = true;
 
-        list.GetComponent<ListScript>().Hide();
+        list.Hide();
         Succeed();
       }
       else

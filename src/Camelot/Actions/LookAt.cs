@@ -38,12 +38,12 @@ namespace Camelot.Actions
 
         Transform Target(GameObject target)
         {
-            Entity parent = null;
+            Entity entity = null;
             if (target)
             {
                 // Entities provide their own look position; other objects use their transform.
-                if (parent = target.Entity())
-                    return parent.LookPosition;
+                if (entity = target.Entity())
+                    return entity.LookPosition;
             }
             return target?.transform;
         }

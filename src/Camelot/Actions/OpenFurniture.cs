@@ -25,12 +25,12 @@ namespace Camelot.Actions
             string agent = Arguments[0];
             string furniture = Arguments[1];
 
-            GameObject obj = Place.Find(furniture);
-            if (!obj) {
+            GameObject furnitureObject = Place.Find(furniture);
+            if (!furnitureObject) {
                 Fail();
                 return null;
             }
-            Furniture furn = obj.GetComponent<Furniture>();
+            Furniture furn = furnitureObject.GetComponent<Furniture>();
             if (!furn) {
                 Fail();
                 return null;

@@ -29,18 +29,18 @@ namespace Camelot.Actions
         {
             // The temporary cameras are created here; "second" is destroyed on success, "active"
             // stays as the camera that renders.
-            GameObject res = new GameObject();
-            res.name = "active";
-            active = res.AddComponent<UnityEngine.Camera>();
+            GameObject activeObject = new GameObject();
+            activeObject.name = "active";
+            active = activeObject.AddComponent<UnityEngine.Camera>();
 		    active.transform.position = Camelot.Controls.Camera.ActiveCamera.transform.position;
 		    active.transform.rotation = Camelot.Controls.Camera.ActiveCamera.transform.rotation;
 			active.fieldOfView = Camelot.Controls.Camera.ActiveCamera.fieldOfView;
 		    // The mode is switched to Focus after "active" has copied the pose, so the copy holds
 		    // the view from before the switch.
 		    Camelot.Controls.Camera.Mode = Camelot.Controls.Camera.CameraMode.Focus;
-		    GameObject res2 = new GameObject();
-		    res2.name = "second";
-            second = res2.AddComponent<UnityEngine.Camera>();
+		    GameObject secondObject = new GameObject();
+		    secondObject.name = "second";
+            second = secondObject.AddComponent<UnityEngine.Camera>();
 		    // "second" only records the pose to aim for, so it never renders.
 		    second.enabled = false;
 		    second.transform.position = Camelot.Controls.Camera.ActiveCamera.transform.position;
@@ -49,7 +49,7 @@ namespace Camelot.Actions
 		    // The real camera is deactivated, so "active" is the one that renders. The real camera
 		    // keeps updating and sets the target pose.
 		    Camelot.Controls.Camera.ActiveCamera.gameObject.SetActive(false);
-		    res.SetActive(true);
+		    activeObject.SetActive(true);
 		}
 
 		protected override void OnUpdate()

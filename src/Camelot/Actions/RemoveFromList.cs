@@ -47,7 +47,7 @@ namespace Camelot.Actions
       if (list)
       {
         // The action succeeds even when there is no list.
-        list.GetComponent<ListScript>().Remove(objName);
+        list.Remove(objName);
 
         Succeed();
       }

@@ -71,7 +71,7 @@ namespace Camelot.Actions
         // Only the part after the last dot is shown; for example, "Hall.Chest" becomes "Chest".
         string finalName = name.Contains(".") ? name.Substring(name.LastIndexOf('.') + 1) : name;
 
-        list.GetComponent<ListScript>().Show(target, finalName);
+        list.Show(target, finalName);
         Succeed();
       }
       else
