@@ -40,16 +40,16 @@ namespace Camelot.Actions
                     customization.Initialize();
                     if (customization.OutfitExists(outfit))
                     {
-                        // Outfits in this list cover the hair; they are compared in lower case.
-                        List<string> list = new List<string>();
-                        list.Add("heavyarmour");
-                        list.Add("priest");
-                        list.Add("warlock");
-                        list.Add("witch");
-                        list.Add("bandit");
+                        // Outfits in this coveringOutfits cover the hair; they are compared in lower case.
+                        List<string> coveringOutfits = new List<string>();
+                        coveringOutfits.Add("heavyarmour");
+                        coveringOutfits.Add("priest");
+                        coveringOutfits.Add("warlock");
+                        coveringOutfits.Add("witch");
+                        coveringOutfits.Add("bandit");
                         if (character.profile.hairStyle != Camelot.Entities.HairStyles.Bald.ToString())
                         {
-                            if (list.Contains(outfit.ToLower()))
+                            if (coveringOutfits.Contains(outfit.ToLower()))
                             {
                                 // The second argument is false only for Bandit, so Bandit hides
                                 // the hair differently from the other covering outfits.

@@ -14,26 +14,26 @@ namespace Camelot.Actions
         public override string Name { get => "SetCameraMode"; }
         public override int ArgumentCount { get => 1; }
 
-        string target;
+        string mode;
 
         public SetCameraMode(params string[] arguments)
             : base(arguments)
         {
             // The argument is lowered once here, so the comparisons below match any casing.
-            target = arguments[0].ToLower();
+            mode = arguments[0].ToLower();
         }
 
         protected override void OnStart ()
         {
-            if (target == "track") {
+            if (mode == "track") {
                 Camelot.Controls.Camera.Mode = Camelot.Controls.Camera.CameraMode.Track;
-            }else if (target == "follow") {
+            }else if (mode == "follow") {
                 Camelot.Controls.Camera.Mode = Camelot.Controls.Camera.CameraMode.Follow;
-            }else if (target == "focus") {
+            }else if (mode == "focus") {
                 Camelot.Controls.Camera.Mode = Camelot.Controls.Camera.CameraMode.Focus;
             }
             else {
-                Debug.LogError("Invalid command: SetCameraMode(" + target + ")");
+                Debug.LogError("Invalid command: SetCameraMode(" + mode + ")");
             }
             Succeed();
         }

@@ -32,24 +32,24 @@ namespace Camelot.Actions
     /// <inheritdoc cref="Action.OnStart"/>
     protected override void OnStart()
     {
-      UIManager uIManager = UIManager.uiManager;
+      UIManager uiManager = UIManager.uiManager;
 
-      RenderSettings.skybox = uIManager.dayForest;
+      RenderSettings.skybox = uiManager.dayForest;
 
-      MeshRenderer[] array = UnityEngine.Object.FindObjectsOfType<MeshRenderer>();
+      MeshRenderer[] renderers = UnityEngine.Object.FindObjectsOfType<MeshRenderer>();
 
-      foreach (MeshRenderer r in array)
+      foreach (MeshRenderer r in renderers)
       {
         // Only renderers using the night forest material are switched, and setting material gives
         // each renderer its own copy.
-        if (r.sharedMaterial == uIManager.nightForest)
+        if (r.sharedMaterial == uiManager.nightForest)
         {
-          r.material = uIManager.dayForest;
+          r.material = uiManager.dayForest;
         }
       }
 
-      uIManager.DayLight.SetActive(true);
-      uIManager.NightLight.SetActive(false);
+      uiManager.DayLight.SetActive(true);
+      uiManager.NightLight.SetActive(false);
 
       Place[] places = UnityEngine.Object.FindObjectsOfType<Place>();
 
@@ -57,14 +57,14 @@ namespace Camelot.Actions
       {
         // In each place, the DayTime child is shown and the NightTime child is hidden; places
         // missing either child are skipped.
-        Transform one = place.transform.Find("DayTime");
-        Transform two = place.transform.Find("NightTime");
+        Transform dayTime = place.transform.Find("DayTime");
+        Transform nightTime = place.transform.Find("NightTime");
 
-        if (one)
-          one.gameObject.SetActive(true);
+        if (dayTime)
+          dayTime.gameObject.SetActive(true);
 
-        if (two)
-          two.gameObject.SetActive(false);
+        if (nightTime)
+          nightTime.gameObject.SetActive(false);
       }
 
       Succeed();

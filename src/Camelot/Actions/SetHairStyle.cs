@@ -59,13 +59,12 @@ namespace Camelot.Actions
         {
             Entities.Customization customization = character.GetComponent<Camelot.Entities.Customization>();
             customization.Initialize();
-            List<string> list = new List<string>();
-            list.Add("heavyarmour");
-            list.Add("priest");
-            list.Add("warlock");
-            list.Add("witch");
-            list.Add("bandit");
-            List<string> list2 = list;
+            List<string> coveringOutfits = new List<string>();
+            coveringOutfits.Add("heavyarmour");
+            coveringOutfits.Add("priest");
+            coveringOutfits.Add("warlock");
+            coveringOutfits.Add("witch");
+            coveringOutfits.Add("bandit");
             // The current hair is hidden first, before the profile forgets which style was shown.
             if (character.profile.hairStyle != HairStyles.Bald.ToString())
             {
@@ -75,9 +74,8 @@ namespace Camelot.Actions
             customization.Show(hairStyle.ToString());
             // This throws if the stored hair color name is not a hairColors value.
             SetColor(character, SetHairColor.GetColor(character.profile.hairColor));
-            // hairStyle != 0 assumes Bald is the first HairStyles value. A covering outfit hides
-            // the new hair again right after it is shown.
-            if (hairStyle != 0 && list2.Contains(character.profile.outfit.ToLower()))
+            // A covering outfit hides the new hair again right after it is shown.
+            if (hairStyle != HairStyles.Bald && coveringOutfits.Contains(character.profile.outfit.ToLower()))
             {
                 customization.Hide(hairStyle.ToString(), !character.profile.outfit.Equals(Outfits.Bandit.ToString()));
             }

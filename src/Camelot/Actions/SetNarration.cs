@@ -13,7 +13,7 @@ namespace Camelot.Actions
     /// <summary>
     /// The narration's text.
     /// </summary>
-    private string target;
+    private string text;
 
     /// <inheritdoc cref="Action.Name"/>
     public override string Name
@@ -39,7 +39,7 @@ namespace Camelot.Actions
     /// <param name="arguments"> The narration text. </param>
     public SetNarration(string[] arguments) : base(arguments)
     {
-      target = arguments[0];
+      text = arguments[0];
     }
 
     /// <inheritdoc cref="Action.OnStart"/>
@@ -47,7 +47,7 @@ namespace Camelot.Actions
     {
       // The narration must contain a "Parchment" child with a "Text" child holding a Text
       // component.
-      UIManager.narration.transform.Find("Parchment").Find("Text").GetComponent<Text>().text = target;
+      UIManager.narration.transform.Find("Parchment").Find("Text").GetComponent<Text>().text = text;
 
       Succeed();
     }

@@ -32,37 +32,37 @@ namespace Camelot.Actions
     /// <inheritdoc cref="Action.OnStart"/>
     protected override void OnStart()
     {
-      UIManager uIManager = UIManager.uiManager;
+      UIManager uiManager = UIManager.uiManager;
 
-      RenderSettings.skybox = uIManager.nightSky;
+      RenderSettings.skybox = uiManager.nightSky;
 
-      MeshRenderer[] array = UnityEngine.Object.FindObjectsOfType<MeshRenderer>();
+      MeshRenderer[] renderers = UnityEngine.Object.FindObjectsOfType<MeshRenderer>();
 
-      foreach (MeshRenderer r in array)
+      foreach (MeshRenderer r in renderers)
       {
         // Only renderers using the day forest material are switched to night.
-        if (r.sharedMaterial == uIManager.dayForest)
+        if (r.sharedMaterial == uiManager.dayForest)
         {
-          r.material = uIManager.nightForest;
+          r.material = uiManager.nightForest;
         }
       }
 
-      uIManager.DayLight.SetActive(false);
-      uIManager.NightLight.SetActive(true);
+      uiManager.DayLight.SetActive(false);
+      uiManager.NightLight.SetActive(true);
 
       Place[] places = UnityEngine.Object.FindObjectsOfType<Place>();
 
       foreach (Place place in places)
       {
         // In each place, DayTime is hidden and NightTime is shown.
-        Transform one = place.transform.Find("DayTime");
-        Transform two = place.transform.Find("NightTime");
+        Transform dayTime = place.transform.Find("DayTime");
+        Transform nightTime = place.transform.Find("NightTime");
 
-        if (one)
-          one.gameObject.SetActive(false);
+        if (dayTime)
+          dayTime.gameObject.SetActive(false);
 
-        if (two)
-          two.gameObject.SetActive(true);
+        if (nightTime)
+          nightTime.gameObject.SetActive(true);
       }
 
       Succeed();

@@ -22,11 +22,11 @@ namespace Camelot.Actions
 
         protected override List<Action> GetActions()
         {
-            List<Action> items = new List<Action>();
+            List<Action> actions = new List<Action>();
 
             // Character and item are both locked, and the item is positioned at the left hand only
             // after the unpocket animation ends.
-            items.Add(
+            actions.Add(
                 new Using(
                     new Sequence(
                         new Animate(Arguments[0], Character.Animations.Unpocket, CharacterAnimation.AnimationExitEvent.OnFinished),
@@ -34,7 +34,7 @@ namespace Camelot.Actions
                     , Arguments[0], Arguments[1])
                 );
 
-            return items;
+            return actions;
         }
     }
 }

@@ -25,8 +25,7 @@ namespace Camelot.Actions
         private bool canSucceed;
 
         /// <summary>
-        /// Number of "stopped walking" messages tolerated before the walk fails; OnStoppedWalking
-        /// compares against the literal 5, not this constant.
+        /// Number of "stopped walking" messages tolerated before the walk fails.
         /// </summary>
         private const int stopThreshold = 5;
 
@@ -54,7 +53,7 @@ namespace Camelot.Actions
         /// Places, plain positions that are not entities and path portals get 0.2 * 6 = 1.2 units
         /// of slack; every other target uses 0.2.
         /// </summary>
-        private float threshold => DISTANCETHRESHOLD * ((bool)target.Place() || !target.Entity() && (bool)target.GetComponent<Position>() || ((bool)target.GetComponent<Portal>() && target.GetComponent<Portal>().isPath) ? 6f : 1f);
+        private float threshold => DISTANCETHRESHOLD * (target.Place() || !target.Entity() && target.GetComponent<Position>() || (target.GetComponent<Portal>() && target.GetComponent<Portal>().isPath) ? 6f : 1f);
 
         /// <summary>
         /// Compares the character with the ground point chosen by Position, which can change as the
@@ -77,11 +76,11 @@ namespace Camelot.Actions
             // Keyboard input during the walk ends the action as a failure through StopMoving.
             character.controls.onKeyboardInterrupted = StopMoving;
             character.animation.StopPlayingAnimation();
-            if ((bool)target && (bool)characterObj && (bool)Position(character.transform))
+            if (target && characterObj && Position(character.transform))
             {
                 // A character target also counts as reached when the walker already stands inside
                 // its box collider.
-                if (reachCondition || ((bool)target.Character() && target.GetComponent<BoxCollider>().bounds.Contains(character.transform.position)))
+                if (reachCondition || (target.Character() && target.GetComponent<BoxCollider>().bounds.Contains(character.transform.position)))
                 {
                     Succeed(); return;
                 }
@@ -102,23 +101,23 @@ namespace Camelot.Actions
             }
         }
 
-        private void OnStoppedWalking(string format, bool send, bool log = false)
+        private void OnStoppedWalking(string message, bool send, bool log = false)
         {
             if (Status == Status.Running)
             {
                 // An exact "input arrived" message naming this walker and a character target ends
                 // the walk successfully.
-                if (format.Equals($"input arrived {characterObj.name} position {target.name}") && (bool)target.Character())
+                if (message.Equals($"input arrived {characterObj.name} position {target.name}") && target.Character())
                 {
                     Succeed();
                     return;
                 }
                 // A stop only counts as a stall when neither side is locked and the character is
                 // still out of range.
-                if (format.Contains(characterObj.name) && format.ToLower().Contains("stopped walking") && !Locks.IsLocked(characterObj.name) && !Locks.IsLocked(target.name) && !reachCondition)
+                if (message.Contains(characterObj.name) && message.ToLower().Contains("stopped walking") && !Locks.IsLocked(characterObj.name) && !Locks.IsLocked(target.name) && !reachCondition)
                 {
                     // The first five stalls are ignored and the sixth fails the action.
-                    if (stopCounter < 5)
+                    if (stopCounter < stopThreshold)
                     {
                         stopCounter++;
                         return;
@@ -144,24 +143,24 @@ namespace Camelot.Actions
         private Transform Position(Transform relative)
         {
             Transform transform = null;
-            SurfacePosition componentInChildren = target.GetComponentInChildren<SurfacePosition>();
-            if ((bool)componentInChildren)
+            SurfacePosition surfacePosition = target.GetComponentInChildren<SurfacePosition>();
+            if (surfacePosition)
             {
-                transform = componentInChildren.GetGroundPosition(relative);
+                transform = surfacePosition.GetGroundPosition(relative);
             }
-            else if ((bool)target.Interactable())
+            else if (target.Interactable())
             {
-                Transform transform2 = target.Interactable().Arrow(relative);
-                if (transform2 != null)
+                Transform arrow = target.Interactable().Arrow(relative);
+                if (arrow != null)
                 {
-                    transform = transform2;
+                    transform = arrow;
                 }
-                else if ((bool)target.Entity())
+                else if (target.Entity())
                 {
                     transform = target.Entity().DefaultPosition;
                 }
             }
-            else if ((bool)target.Place())
+            else if (target.Place())
             {
                 transform = target.Place().Spawn;
             }
@@ -217,7 +216,7 @@ namespace Camelot.Actions
         protected override void OnStop()
         {
             Messenger.Listen -= OnStoppedWalking;
-            if ((bool)character)
+            if (character)
             {
                 character.controls.returnToPosition = true;
             }
@@ -226,7 +225,7 @@ namespace Camelot.Actions
         protected override void OnFail()
         {
             Messenger.Listen -= OnStoppedWalking;
-            if ((bool)character)
+            if (character)
             {
                 character.controls.returnToPosition = true;
             }
@@ -235,7 +234,7 @@ namespace Camelot.Actions
         protected override void OnSucceed()
         {
             Messenger.Listen -= OnStoppedWalking;
-            if ((bool)character)
+            if (character)
             {
                 character.controls.returnToPosition = true;
                 // Only success records where the character ended up as the point to return to.

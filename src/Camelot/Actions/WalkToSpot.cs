@@ -46,20 +46,20 @@ namespace Camelot.Actions
             {
                 Succeed(); return;
             }
-            float result = 0f;
-            float result2 = 0f;
-            float result3 = 0f;
+            float x = 0f;
+            float y = 0f;
+            float z = 0f;
             // All three coordinates must parse as floats, for example "3", "0", "-2.5"; any bad
             // value fails the action.
-            if (!float.TryParse(Arguments[1], out result) || !float.TryParse(Arguments[2], out result2) || !float.TryParse(Arguments[3], out result3))
+            if (!float.TryParse(Arguments[1], out x) || !float.TryParse(Arguments[2], out y) || !float.TryParse(Arguments[3], out z))
             {
                 Fail(); return;
             }
-            target = new Vector3(result, result2, result3);
+            target = new Vector3(x, y, z);
             character.Character().controls.onKeyboardInterrupted = StopMoving;
             character.Character().animation.StopPlayingAnimation();
             controls = character.Character().controls;
-            if ((bool)character)
+            if (character)
             {
                 if (reachCondition)
                 {
@@ -79,7 +79,7 @@ namespace Camelot.Actions
             }
         }
 
-        private void OnStoppedWalking(string format, bool send, bool log = false)
+        private void OnStoppedWalking(string message, bool send, bool log = false)
         {
         }
 
@@ -120,7 +120,7 @@ namespace Camelot.Actions
         protected override void OnStop()
         {
             Messenger.Listen -= OnStoppedWalking;
-            if ((bool)controls)
+            if (controls)
             {
                 controls.returnToPosition = true;
             }
@@ -129,7 +129,7 @@ namespace Camelot.Actions
         protected override void OnFail()
         {
             Messenger.Listen -= OnStoppedWalking;
-            if ((bool)controls)
+            if (controls)
             {
                 controls.returnToPosition = true;
             }
@@ -138,7 +138,7 @@ namespace Camelot.Actions
         protected override void OnSucceed()
         {
             Messenger.Listen -= OnStoppedWalking;
-            if ((bool)controls)
+            if (controls)
             {
                 controls.returnToPosition = true;
                 controls.returnPosition = character.transform.position;
