@@ -52,10 +52,10 @@ using Random = UnityEngine.Random;
                 if (focusCamera == null) {
                     // Instantiate clones a fresh empty object, so each call leaves the uncloned
                     // original in the scene as well.
-                    var parent = Instantiate(new GameObject(), instance.transform);
-                    focusCamera = parent.AddComponent<UnityEngine.Camera>();
-                    var lighthouse = Instantiate(new GameObject(), focusCamera.transform);
-                    var light = lighthouse.AddComponent<Light>();
+                    var cameraObject = Instantiate(new GameObject(), instance.transform);
+                    focusCamera = cameraObject.AddComponent<UnityEngine.Camera>();
+                    var lightObject = Instantiate(new GameObject(), focusCamera.transform);
+                    var light = lightObject.AddComponent<Light>();
                     light.type = LightType.Point;
                 }
                 return focusCamera;

@@ -94,7 +94,7 @@ namespace Camelot.Controls {
                 if (key == Character.Animations.Standing.ToString()) { continue; }
                 if (key == Character.Animations.Run.ToString() || key == Character.Animations.Walk.ToString()) { continue; }
                 if (key == Character.Animations.None.ToString()) { continue; }
-                animator.ResetTrigger(key.ToString());
+                animator.ResetTrigger(key);
             }
         }
 

@@ -108,18 +108,17 @@ namespace Camelot.Entities
             {
                 foreach (SkinnedMeshRenderer renderer in this.GetComponentsInChildren<SkinnedMeshRenderer>())
                 {
-                    string nameToUse = blendShape;
                     // A missing name gives -1, which skips this renderer unless the name lookup
                     // below finds a match.
-                    int blendIndex = renderer.sharedMesh.GetBlendShapeIndex(nameToUse);
+                    int blendIndex = renderer.sharedMesh.GetBlendShapeIndex(blendShape);
 
                     //  Really rough solution to CC blend shapes renaming for G3, IF CC actually
                     //  decides to rename blend shapes for G3 I dunno why they would
-                    if (nameToUse.Contains("__") && nameToUse.Contains("Genesis3"))
+                    if (blendShape.Contains("__") && blendShape.Contains("Genesis3"))
                     {
                         // The "__" came from the dots replaced in PopulateValues; only the last
                         // segment is matched, against the first mesh shape whose name contains it.
-                        string[] nameParts = nameToUse.Split(new string[] { "__" }, StringSplitOptions.RemoveEmptyEntries);
+                        string[] nameParts = blendShape.Split(new string[] { "__" }, StringSplitOptions.RemoveEmptyEntries);
                         string lookupName = nameParts[nameParts.Length - 1];
                         for (int i = 0; i < renderer.sharedMesh.blendShapeCount; i++)
                         {
@@ -194,12 +193,12 @@ namespace Camelot.Entities
                     continue;
                 }
 
-                string[] values = line.Split(',');
-                string slider = values[0];
-                float sliderValue = Convert.ToSingle(values[1], CultureInfo.InvariantCulture);
+                string[] fields = line.Split(',');
+                string slider = fields[0];
+                float sliderValue = Convert.ToSingle(fields[1], CultureInfo.InvariantCulture);
                 // Dots become "__" so the Genesis3 lookup above can split on it.
-                string blendShape = values[2].Replace(".", "__");
-                float blendValue = Convert.ToSingle(values[3], CultureInfo.InvariantCulture);
+                string blendShape = fields[2].Replace(".", "__");
+                float blendValue = Convert.ToSingle(fields[3], CultureInfo.InvariantCulture);
 
                 sliderBlendValues.Add(new SliderBlendValue(slider, sliderValue, blendShape, blendValue));
             }

@@ -54,7 +54,7 @@ namespace Camelot.Entities
 
                 foreach (var outfit in map.Keys)
                 {
-                    outfits.Add(outfit.ToString(), new List<GameObject>());
+                    outfits.Add(outfit, new List<GameObject>());
                 }
 
                 for (int i = 0; i < transform.childCount; i++)
@@ -124,9 +124,8 @@ namespace Camelot.Entities
                 skinnedMeshRenderer.SetBlendShapeWeight(blendshapeNumber, blendValue);
                 if (expression == Expressions.Scared.ToString())
                 {
-                    // Scared also adds index 4, which is Sad in the enum order, at half weight
-                    // (50).
-                    blendshapeNumber = 4;
+                    // Scared also adds Sad at half weight (50).
+                    blendshapeNumber = (int)Expressions.Sad;
                     skinnedMeshRenderer.SetBlendShapeWeight(blendshapeNumber, blendValue / 2);
                 }
             }

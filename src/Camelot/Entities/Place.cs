@@ -86,24 +86,24 @@ namespace Camelot.Entities
         /// </summary>
         public static GameObject Find(string name, Place place = null)
         {
-            GameObject g = null;
+            GameObject found = null;
             if (place != null)
             {
                 return place.gameObject.FindRecursive(name);
             }
             if (current != null)
             {
-                g = current.gameObject.FindRecursive(name);
+                found = current.gameObject.FindRecursive(name);
             }
-            if (!g)
+            if (!found)
             {
-                g = GameObject.Find(LimboString).gameObject.FindRecursive(name);
+                found = GameObject.Find(LimboString).gameObject.FindRecursive(name);
             }
-            if (!g)
+            if (!found)
             {
-                g = GameObject.Find(name);
+                found = GameObject.Find(name);
             }
-            return g;
+            return found;
         }
     }
 }

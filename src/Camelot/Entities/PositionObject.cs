@@ -18,10 +18,10 @@ namespace Camelot.Entities {
         /// Any hand value other than "left" selects the right hand. The index argument is stored
         /// but never read here.
         /// </summary>
-        public PositionObject(GameObject c, GameObject t, string hand = "left", int i = -1) {
-            target = c;
-            position = t;
-            positionIndex = i;
+        public PositionObject(GameObject targetObject, GameObject destination, string hand = "left", int index = -1) {
+            target = targetObject;
+            position = destination;
+            positionIndex = index;
             rightHand = hand == "left" ? false : true;
         }
 
@@ -30,7 +30,7 @@ namespace Camelot.Entities {
         /// found. A missing or unusable destination banishes the object and still returns true.
         /// </summary>
         public bool Handle() {
-            var flag = true;
+            var succeeded = true;
             if (!position) {
                 target.Banish();
             } else if (target.Item()) {
@@ -39,18 +39,18 @@ namespace Camelot.Entities {
                 if (position.Character()) {
                     Hold(position);
                 } else {
-                    flag = PutOnSurface(position);
+                    succeeded = PutOnSurface(position);
                 }
             } else if (position.Place()) {
-                flag = Teleport(position);
+                succeeded = Teleport(position);
             } else if (position.CurrentPlace()) {
                 // A destination that is not a place but lies in one is passed as the exact spot,
                 // with its place as the new parent.
-                flag = Teleport(position.CurrentPlace().gameObject, position);
+                succeeded = Teleport(position.CurrentPlace().gameObject, position);
             } else {
                 target.Banish();
             }
-            return flag;
+            return succeeded;
         }
 
         private bool PutOnSurface(GameObject position) {
@@ -73,7 +73,6 @@ namespace Camelot.Entities {
             } else if (!surfacePosition.CanOccupy(item)) {
                 return false;
             }
-            var targetPosition = surfacePosition.transform;
             // The item is parented first and then zeroed, so the slot transform alone sets the
             // pose before the surface offset is applied.
             item.transform.SetParent(surfacePosition.transform);
@@ -85,11 +84,10 @@ namespace Camelot.Entities {
         }
 
         private bool Teleport(GameObject location, GameObject position = null) {
-            Transform target = null;
-            target = FindPosition(location, ref position);
+            Transform destination = FindPosition(location, ref position);
 
-            if (!target) { return false; }
-            var t = target.position;
+            if (!destination) { return false; }
+            var destinationPosition = destination.position;
             var character = this.target.Character();
             // Characters stand up and are given the teleport point as a return target.
             // CharacterControls.Update then keeps walking them back to it until that flag is
@@ -97,10 +95,10 @@ namespace Camelot.Entities {
             if (character) {
                 character.StandUp();
                 character.controls.returnToPosition = true;
-                character.controls.returnPosition = t;
+                character.controls.returnPosition = destinationPosition;
             }
-            this.target.transform.position = t;
-            this.target.transform.rotation = target.rotation;
+            this.target.transform.position = destinationPosition;
+            this.target.transform.rotation = destination.rotation;
             // Parenting comes after the world pose is set, and SetParent keeps world space, so the
             // object stays where it was placed.
             this.target.transform.SetParent(location.transform);
@@ -108,24 +106,24 @@ namespace Camelot.Entities {
         }
 
         private Transform FindPosition(GameObject location, ref GameObject position) {
-            Transform target = null;
+            Transform destination = null;
             if (position) {
-                target = position.transform;
+                destination = position.transform;
                 // A Position component means "use this transform as is". Other entities are mapped
                 // to a portal's In point when the portal is a path, or else to their
                 // DefaultPosition.
                 if (!position.GetComponent<Position>() && position.Entity()) {
                     if (position.GetComponent<Portal>() && position.GetComponent<Portal>().isPath) {
-                        target = position.GetComponent<Portal>().In;
+                        destination = position.GetComponent<Portal>().In;
                     } else {
-                        target = position.Entity().DefaultPosition;
+                        destination = position.Entity().DefaultPosition;
                     }
                 }
             } else if (location.Place()) {
-                target = location.Place().Spawn;
+                destination = location.Place().Spawn;
             }
 
-            return target;
+            return destination;
         }
 
         private void Hold(GameObject character) {

@@ -115,8 +115,6 @@ namespace Camelot.Api.TestExperienceManager
 
         private void Run()
         {
-            Assembly.GetAssembly(typeof(Camelot.Actions.Action)).GetTypes().ToList()
-                .Select(z => Attribute.GetCustomAttribute(z, typeof(Signature)) as Signature).ToList();
             // Only types carrying a Signature attribute of type basic are used; an empty result
             // makes the modulo in RunNPCActions divide by zero.
             actions = Assembly.GetAssembly(typeof(Camelot.Actions.Action)).GetTypes().ToList()
@@ -159,16 +157,16 @@ namespace Camelot.Api.TestExperienceManager
             if (running.Count > 0)
                 return;
 
-            var b = new byte[npcActionCount];
-            random.NextBytes(b);
+            var randomBytes = new byte[npcActionCount];
+            random.NextBytes(randomBytes);
             // Byte modulo count is slightly biased toward low indices when the count does not
             // divide 256.
-            var names = b.Select(z => z % actions.Count).ToList();
-            foreach (var name in names)
+            var indices = randomBytes.Select(z => z % actions.Count).ToList();
+            foreach (var index in indices)
             {
                 // Signatures needing furniture or a portal return null here and are skipped, so a
                 // batch can contain fewer than four actions.
-                var action = GenerateFromSignature(actions[name]);
+                var action = GenerateFromSignature(actions[index]);
                 if (action != null)
                 {
                     lock (running)
