@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class AnimationBehaviour : StateMachineBehaviour
 {
-    bool onEvent = false;
+    bool finishedReported = false;
 
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
@@ -20,7 +20,7 @@ public class AnimationBehaviour : StateMachineBehaviour
             if (animationEvent != null)
             {
                 animationEvent.Invoke(CharacterAnimation.AnimationExitEvent.OnNoTransitionOrFullyFinished);
-                onEvent = false;
+                finishedReported = false;
             }
         }
     }
@@ -34,9 +34,9 @@ public class AnimationBehaviour : StateMachineBehaviour
             if (animator.GetComponentInParent<CharacterAnimation>().OnAnimationFinished.ContainsKey(stateInfo.tagHash))
             {
                 Action<CharacterAnimation.AnimationExitEvent> animationEvent = animator.GetComponentInParent<CharacterAnimation>().OnAnimationFinished[stateInfo.tagHash];
-                if(animationEvent != null && !onEvent)
+                if(animationEvent != null && !finishedReported)
                 {
-                    onEvent = true;
+                    finishedReported = true;
                     animationEvent.Invoke(CharacterAnimation.AnimationExitEvent.OnFinished);
                 }
             }

@@ -41,7 +41,7 @@ internal class ExternalCommunication : Communication
 
     internal ExternalCommunication(string argument, string arguments = "", string executionId = "0") : base(argument)
     {
-        string arg = null;
+        string scriptPath = null;
         this.subProcess = new Process();
 
         if (Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.WindowsEditor)
@@ -49,20 +49,20 @@ internal class ExternalCommunication : Communication
 
             // Falls back to a start script in the working directory when the given path does not
             // exist.
-            arg = File.Exists(argument) ? Path.GetFullPath(argument) : "StartExperienceManager.bat";
+            scriptPath = File.Exists(argument) ? Path.GetFullPath(argument) : "StartExperienceManager.bat";
 
             this.subProcess.StartInfo.FileName = "cmd.exe";
-            this.subProcess.StartInfo.Arguments += $" /c \"{arg}\"";
+            this.subProcess.StartInfo.Arguments += $" /c \"{scriptPath}\"";
 
         }
 
         else if (Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.OSXPlayer)
         {
             // On macOS the fallback script is looked up next to the application data.
-            arg = (File.Exists(argument) ? Path.GetFullPath(argument) : Application.dataPath + "/StartExperienceManager.sh");
+            scriptPath = (File.Exists(argument) ? Path.GetFullPath(argument) : Application.dataPath + "/StartExperienceManager.sh");
 
             this.subProcess.StartInfo.FileName = "sh";
-            this.subProcess.StartInfo.Arguments = $"\"{arg}\"";
+            this.subProcess.StartInfo.Arguments = $"\"{scriptPath}\"";
 
         }
         else

@@ -3,12 +3,12 @@ using UnityEngine;
 
 public class HoldingBehaviour : StateMachineBehaviour
 {
-    float filter = 4;
+    float delay = 4;
     float start = 0;
     public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         // After four seconds in this state, a character not holding an item gets the Put trigger.
-        start = Time.time + filter;
+        start = Time.time + delay;
     }
 
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)

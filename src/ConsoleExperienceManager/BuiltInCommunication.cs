@@ -99,9 +99,9 @@ namespace ConsoleExperienceManager
 		static private void groundActionWithVariable(Pair<string, string[]> var, string action, string line)
 		{
 		    int index;
-		    // Substitutions go into a copy, thing. The split below still runs over the untouched
-		    // action, so token positions always come from the template.
-		    string thing = action;
+		    // Substitutions go into a copy, groundedAction. The split below still runs over the
+		    // untouched action, so token positions always come from the template.
+		    string groundedAction = action;
 		    // Splitting on space, parentheses and comma isolates each argument. "$x[1]" stays one
 		    // token because '$', '[' and ']' are not separators.
 		    foreach (string arg in action.Split(' ', '(', ')', ','))
@@ -116,15 +116,15 @@ namespace ConsoleExperienceManager
 			    index = Convert.ToInt32(arg.Substring(arg.IndexOf('[') + 1, arg.IndexOf(']') - arg.IndexOf('[') - 1));
 			    // Replace changes every occurrence of the token text, so a token repeated in the
 			    // action is substituted everywhere at once.
-			    thing = thing.Replace(arg, var.Second[index]);
+			    groundedAction = groundedAction.Replace(arg, var.Second[index]);
 			}
 		    }
 		    // The "; wait ..." suffix is a directive to this method, not part of the command. It
 		    // is cut off before sending, and its last word picks how to wait.
-		    if (thing.Contains("; wait"))
+		    if (groundedAction.Contains("; wait"))
 		    {
 			// Sends only the part before ';'.
-			Console.WriteLine("start " + thing.Substring(0, thing.IndexOf(';')));
+			Console.WriteLine("start " + groundedAction.Substring(0, groundedAction.IndexOf(';')));
 			// The last space-separated word of the template is the wait mode: "started",
 			// "succeeded", or a whole number of seconds.
 			string wait = action.Split(' ').Last();
@@ -137,7 +137,7 @@ namespace ConsoleExperienceManager
 				// Quotes and semicolons are stripped from the expected reply, so a command sent as
 				// "Say('Hi')" is matched against "started Say(Hi)".
 				line = Console.ReadLine();
-			    } while (line != ("started " + thing.Substring(0, thing.IndexOf(';')).Replace("'", "").Replace(";", "")));
+			    } while (line != ("started " + groundedAction.Substring(0, groundedAction.IndexOf(';')).Replace("'", "").Replace(";", "")));
 			}
 			else if (wait.Equals("succeeded"))
 			{
@@ -146,7 +146,7 @@ namespace ConsoleExperienceManager
 			    do
 			    {
 				line = Console.ReadLine();
-			    } while (line != ("succeeded " + thing.Substring(0, thing.IndexOf(';')).Replace("'", "").Replace(";", "")));
+			    } while (line != ("succeeded " + groundedAction.Substring(0, groundedAction.IndexOf(';')).Replace("'", "").Replace(";", "")));
 			}
 			else
 				Thread.Sleep(Int32.Parse(wait) * 1000);
@@ -155,7 +155,7 @@ namespace ConsoleExperienceManager
 		    {
 			// Without a wait directive, every "; " is removed and the command goes out without
 			// blocking. Its later reply reaches whatever reads the console next.
-			Console.WriteLine("start " + thing.Replace("; ", ""));
+			Console.WriteLine("start " + groundedAction.Replace("; ", ""));
 		    }
 		}
 		
