@@ -19,7 +19,7 @@ namespace Camelot.Actions
         protected override List<Action> GetActions()
         {
             string character = Arguments[0];
-            string place = Arguments[1];
+            string item = Arguments[1];
 
             string animatedFrom = null;
             Character characterAnimatedFrom = null;
@@ -61,16 +61,16 @@ namespace Camelot.Actions
                                 )
                             ),
                             new Sequence(
-                                new LookAt(character, place),
-                                new Align(character, place)
+                                new LookAt(character, item),
+                                new Align(character, item)
                             )
                         ),
 
                         new Animate(character, Character.Animations.Take, CharacterAnimation.AnimationExitEvent.OnFinished),
-                        new Positioning(place, character, "left"),
+                        new Positioning(item, character, "left"),
                         new LookAt(character)
                     ),
-                    character, place, animatedFrom
+                    character, item, animatedFrom
                 )
             );
 
